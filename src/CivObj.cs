@@ -1,0 +1,453 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class CivObj
+{
+    public string type;
+
+    public string subType;
+
+    public string id;
+
+    public string name;
+
+    public string nameGerman;
+
+    public string nameSpanish;
+
+    public string nameFrench;
+
+    public string nameJapanese;
+
+    public string nameRussian;
+
+    public string nameChinese;
+
+    public DGString effectText;
+
+    public DGString effectTextGerman;
+
+    public DGString effectTextSpanish;
+
+    public DGString effectTextFrench;
+
+    public DGString effectTextJapanese;
+
+    public DGString effectTextRussian;
+
+    public DGString effectTextChinese;
+
+    public Sprite image;
+
+    public int owned;
+
+    public DGSuper cost;
+
+    public float costScale;
+
+    public float net;
+
+    public Req[] prereqs;
+
+    public int initOwned;
+
+    public DGVoidInt init;
+
+    public DGInt limit;
+
+    public bool signed;
+
+    public string suffix;
+
+    public string abbreviation;
+
+    public Stat[] stats;
+
+    public bool isPercentage;
+
+    public string[] offensiveCovers;
+
+    public string[] defensiveCovers;
+
+    public bool yourTeam;
+
+    public int age;
+
+    public int weight;
+
+    public int[] weightRange;
+
+    public int height;
+
+    public int[] heightRange;
+
+    public string nameFirst;
+
+    public string nameLast;
+
+    public int positionIndex;
+
+    public string[] signableNameFirsts;
+
+    public string[] signableNameLasts;
+
+    public int[] signableAges;
+
+    public int[] signableWeights;
+
+    public int[] signableHeights;
+
+    public float[] signableOveralls;
+
+    public int signableSuperstar;
+
+    public float[] signableCostScalars;
+
+    public bool superstar;
+
+    public DGFloat statAverage;
+
+    public bool SeenBefore;
+
+    public DGVoid reset;
+
+    public DGVoidInt onGain;
+
+    public DGSuperInt efficiencyFormula;
+
+    public DGSuper efficiency;
+
+    public DGSuper efficiencyBoost;
+
+    public DGSuper effectEfficiency;
+
+    public DGSuper baseEfficiency;
+
+    public DGSuper negativeEfficiency;
+
+    /// <summary>
+    /// Type picks the category; anything other than "Resource", "Stat", "Offense" or "Defense"
+    /// leaves type empty and keeps the default formulas.
+    /// </summary>
+    public CivObj(string Type)
+    {
+        this.type = string.Empty;
+        this.subType = "normal";
+        this.id = string.Empty;
+        this.name = string.Empty;
+        this.nameGerman = string.Empty;
+        this.nameSpanish = string.Empty;
+        this.nameFrench = string.Empty;
+        this.nameJapanese = string.Empty;
+        this.nameRussian = string.Empty;
+        this.nameChinese = string.Empty;
+        this.effectText = EmptyEffectText;
+        this.effectTextGerman = EmptyEffectTextGerman;
+        this.effectTextSpanish = EmptyEffectTextSpanish;
+        this.effectTextFrench = EmptyEffectTextFrench;
+        this.effectTextJapanese = EmptyEffectTextJapanese;
+        this.effectTextRussian = EmptyEffectTextRussian;
+        this.effectTextChinese = EmptyEffectTextChinese;
+        this.cost = CostFormula;
+        this.init = value => InitFormula(value);
+        this.limit = LimitFormula;
+        this.suffix = string.Empty;
+        this.abbreviation = string.Empty;
+        this.yourTeam = true;
+        this.nameFirst = string.Empty;
+        this.nameLast = string.Empty;
+        this.statAverage = StatAverageFormula;
+        this.SeenBefore = true;
+        this.reset = ResetFormula;
+        this.efficiencyFormula = EffectFormula;
+        this.efficiency = EfficiencyValue;
+        this.efficiencyBoost = EfficiencyBoostValue;
+        this.effectEfficiency = EffectEfficiencyValue;
+        this.baseEfficiency = BaseEfficiencyValue;
+        this.negativeEfficiency = NegativeEfficiencyValue;
+        if (RuntimeServices.EqualityOperator(Type, "Resource"))
+        {
+            this.type = "resource";
+        }
+        else
+        {
+            if (RuntimeServices.EqualityOperator(Type, "Stat"))
+            {
+                this.type = "stat";
+            }
+            else
+            {
+                if (RuntimeServices.EqualityOperator(Type, "Offense"))
+                {
+                    this.type = "offense";
+                    this.suffix = Loc.L("PPS");
+                    // Offense and defense objects take the next shared position index, so
+                    // construction order sets their cost and effect scaling.
+                    this.positionIndex = Game.OffensePositionIndex;
+                    Game.OffensePositionIndex++;
+                    this.effectText = OffenseEffectText;
+                }
+                else
+                {
+                    if (RuntimeServices.EqualityOperator(Type, "Defense"))
+                    {
+                        this.type = "defense";
+                        this.suffix = Loc.L("OPPS");
+                        this.positionIndex = Game.DefensePositionIndex;
+                        Game.DefensePositionIndex++;
+                        this.effectText = DefenseEffectText;
+                    }
+                }
+            }
+        }
+    }
+
+    internal string EmptyEffectText()
+    {
+        return string.Empty;
+    }
+
+    internal string EmptyEffectTextGerman()
+    {
+        return string.Empty;
+    }
+
+    internal string EmptyEffectTextSpanish()
+    {
+        return string.Empty;
+    }
+
+    internal string EmptyEffectTextFrench()
+    {
+        return string.Empty;
+    }
+
+    internal string EmptyEffectTextJapanese()
+    {
+        return string.Empty;
+    }
+
+    internal string EmptyEffectTextRussian()
+    {
+        return string.Empty;
+    }
+
+    internal string EmptyEffectTextChinese()
+    {
+        return string.Empty;
+    }
+
+    /// <summary>
+    /// Cost grows geometrically with owned. With growth g, positionIndex 2 and owned 3: round(g^3 *
+    /// 3.26 * 20). Kickers pay half that, except a fixed 8 at exactly one owned.
+    /// </summary>
+    internal Super CostFormula()
+    {
+        float num = 1 + positionIndex * 1.13f;
+        if (RuntimeServices.EqualityOperator(this.id, "kicker"))
+        {
+            if (this.owned == 1)
+            {
+                return new Super(8f);
+            }
+            return Super.Round(Super.Pow(Menus.Tune("TuneCostGrowth"), this.owned) * num * 10f);
+        }
+        return Super.Round(Super.Pow(Menus.Tune("TuneCostGrowth"), this.owned) * num * 10f * 2f);
+    }
+
+    /// <summary>
+    /// The argument is ignored; owned always returns to initOwned.
+    /// </summary>
+    internal int InitFormula(int Asdf)
+    {
+        return this.owned = this.initOwned;
+    }
+
+    internal int LimitFormula()
+    {
+        return 999999999;
+    }
+
+    /// <summary>
+    /// Mean of all stat values. With stats empty this divides 0 by 0 and returns NaN, not zero.
+    /// </summary>
+    internal float StatAverageFormula()
+    {
+        float num = default(float);
+        int num2 = 0;
+        while (num2 < stats.Length)
+        {
+            num += stats[num2].Value;
+            num2++;
+        }
+        return num / stats.Length;
+    }
+
+    internal void ResetFormula()
+    {
+        this.init.Invoke(this.initOwned);
+    }
+
+    /// <summary>
+    /// Zero owned always gives zero output, before any skill or superstar multiplier is applied.
+    /// </summary>
+    internal Super EffectFormula(int Amount)
+    {
+        float num = (1 + this.positionIndex * 0.13f);
+        if (Amount == 0)
+        {
+            return new Super(0f);
+        }
+        float num2 = 1;
+        // Skill slots 3 and 4 raise output by their amount in percent, and slot 5 lowers it for
+        // the other team; for example 10 in slot 4 multiplies by 1.1.
+        if (RuntimeServices.EqualityOperator(this.id, "quarterback") && Game.SkillActive[3])
+        {
+            num2 *= (1 + Game.SkillAmounts[3] * 0.01f);
+        }
+        if (RuntimeServices.EqualityOperator(this.type, "offense") && !(RuntimeServices.EqualityOperator(this.id, "kicker")) && Game.SkillActive[4])
+        {
+            num2 *= (1 + Game.SkillAmounts[4] * 0.01f);
+        }
+        if (!this.yourTeam && Game.SkillActive[5])
+        {
+            num2 *= (1 - Game.SkillAmounts[5] * 0.01f);
+        }
+        // Each superstar on the same side adds TuneSuperstarBonus percent.
+        num2 *= 1 + Menus.Tune("TuneSuperstarBonus") * 0.01f * Game.NumberOfSuperstars(RuntimeServices.EqualityOperator(this.type, "offense"));
+        // The clamp keeps output at least equal to Amount even when growth^Amount is smaller.
+        Super super = Super.Clamp(Super.Pow(Menus.Tune("TuneEffectGrowth"), Amount), Amount, float.PositiveInfinity) * num2 * 2f;
+        if (RuntimeServices.EqualityOperator(this.type, "defense"))
+        {
+            // Defense value is spread over its covers: with two covers it is scaled by 2 times
+            // TuneDefenseScalar, with four by 1 times it. An empty cover list divides by zero.
+            super = super * (4f / offensiveCovers.Length * Menus.Tune("TuneDefenseScalar"));
+        }
+        else
+        {
+            if (!(RuntimeServices.EqualityOperator(this.id, "kicker")) && !(RuntimeServices.EqualityOperator(this.id, "ekicker")))
+            {
+                super = super * 4f;
+            }
+        }
+        // The position factor is applied last; positionIndex 3 gives 1.39.
+        super = super * num;
+        return super;
+    }
+
+    internal Super EfficiencyValue()
+    {
+        // An unsigned player on your team contributes nothing; opponents count whether signed or
+        // not.
+        if ((!this.signed && this.yourTeam))
+        {
+            return new Super(0f);
+        }
+        // statAverage is used as a percent, so an average of 80 keeps 80% of the formula output.
+        return Super.Round(efficiencyFormula.Invoke(owned) * statAverage.Invoke() * 0.01f);
+    }
+
+    internal Super EfficiencyBoostValue()
+    {
+        if (RuntimeServices.EqualityOperator(this.type, "defense"))
+        {
+            // The gain from buying one more unit; for defense it is multiplied back by the cover
+            // count to show the total across all covers.
+            return Super.Round((efficiencyFormula.Invoke(owned + 1) - efficiencyFormula.Invoke(owned)) * statAverage.Invoke() * 0.01f) * offensiveCovers.Length;
+        }
+        return Super.Round((efficiencyFormula.Invoke(owned + 1) - efficiencyFormula.Invoke(owned)) * statAverage.Invoke() * 0.01f);
+    }
+
+    internal Super EffectEfficiencyValue()
+    {
+        // With none owned, the text shows half the value of owning one, as a preview.
+        if (0 != this.owned)
+        {
+            return efficiency.Invoke();
+        }
+        return efficiencyFormula.Invoke(1) * 0.5f;
+    }
+
+    internal Super BaseEfficiencyValue()
+    {
+        return efficiencyFormula.Invoke(owned);
+    }
+
+    internal Super NegativeEfficiencyValue()
+    {
+        Super super = default(Super);
+        int num = 0;
+        // Subtracts the efficiency of every covering object. Your team looks up the "e"-prefixed
+        // id of the other side; opponents use the plain id. A missing key makes the dictionary
+        // lookup throw.
+        while (num < defensiveCovers.Length)
+        {
+            CivObj civObj = null;
+            if (yourTeam)
+            {
+                civObj = Game.civData["e" + defensiveCovers[num]];
+            }
+            else
+            {
+                civObj = Game.civData[defensiveCovers[num]];
+            }
+            super -= civObj.efficiency.Invoke();
+            num++;
+        }
+        return super;
+    }
+
+    internal string OffenseEffectText()
+    {
+        // Text shows points per second, followed by "%" when the value is a percentage.
+        string text = RuntimeServices.op_Addition(Loc.L("PPS"), ": ");
+        text = RuntimeServices.op_Addition(text, effectEfficiency.Invoke().ToString());
+        if (this.isPercentage)
+        {
+            text = RuntimeServices.op_Addition(text, "%");
+        }
+        return text;
+    }
+
+    internal string DefenseEffectText()
+    {
+        string text = RuntimeServices.op_Addition(Loc.L("OPPS"), ": ");
+        string[] array = new string[offensiveCovers.Length];
+        int num = 0;
+        while (num < array.Length)
+        {
+            string text2 = string.Empty;
+            if (num > 0)
+            {
+                text = RuntimeServices.op_Addition(text, ", ");
+            }
+            // During a game or once an opponent is found, each cover shows the opponent's output
+            // minus this player's, or "-" if unsigned; otherwise it shows this player's value
+            // against each covered position.
+            if ((Game.InGame || Game.OpponentFound))
+            {
+                if (this.signed)
+                {
+                    text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Game.civData[offensiveCovers[num]].abbreviation, " "), Super.SuperString(Super.Even(Game.civData["e" + offensiveCovers[num]].efficiency.Invoke()))), "<color=#ff5b5f> - "), Super.SuperString(Super.Even(effectEfficiency.Invoke()))), "</color>"));
+                    // Increments here because continue skips the increment at the end of the loop.
+                    num++;
+                    continue;
+                }
+                text = RuntimeServices.op_Addition(text, "-");
+            }
+            else
+            {
+                if (Game.civData[offensiveCovers[num]].isPercentage)
+                {
+                    text2 = "%";
+                }
+                text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(effectEfficiency.Invoke().ToString(), text2), " "), Game.civData[offensiveCovers[num]].abbreviation));
+            }
+            num++;
+        }
+        return text;
+    }
+}

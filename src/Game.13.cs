@@ -1,0 +1,136 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+public partial class Game : MonoBehaviour
+{
+	IEnumerator StoreRatePressed()
+	{
+		// The flag is set before any yield, so repeat taps cannot repeat the reward.
+		if (!StoreRatePressedYet)
+		{
+			StoreRatePressedYet = true;
+
+			Saver.Set("HasRated2", true);
+			Saver.Save();
+
+			Menu.Rate();
+
+			yield return null;
+
+			StoreRowRate.SetActive(false);
+		}
+		yield return null;
+	}
+
+	IEnumerator StoreFacebookPressed()
+	{
+		if (!StoreFacebookPressedYet)
+		{
+			StoreFacebookPressedYet = true;
+
+			Saver.Set("FacebookFollow", true);
+			Saver.Save();
+
+			AddCurrency(20);
+
+			Application.OpenURL("http://facebook.com/examplestudio");
+
+			yield return null;
+
+			StoreRowFacebook.SetActive(false);
+			// The Twitter row shows only after the Facebook reward is taken.
+			StoreRowTwitter.SetActive(true);
+		}
+		yield return null;
+	}
+
+	IEnumerator StoreTwitterPressed()
+	{
+		if (!StoreTwitterPressedYet)
+		{
+			StoreTwitterPressedYet = true;
+
+			Saver.Set("TwitterFollow", true);
+			Saver.Save();
+
+			AddCurrency(20);
+
+			Application.OpenURL("http://twitter.com/examplestudio");
+
+			yield return null;
+
+			StoreRowTwitter.SetActive(false);
+		}
+		yield return null;
+	}
+
+	IEnumerator CrewMottoSubmitComplete()
+	{
+		WWWForm PostData = new WWWForm();
+		int P = 0;
+		if (CrewMottoPrivacy.isOn) P = 1;
+		int I = Saver.GetInt("CrewID");
+		string MyCrew = Menus.NEscapeURL(CrewMottoSubmitBox.text);
+		// The hash covers the escaped motto and P exactly as they are posted below.
+		string MyCode = Menus.Hash(Menus.Hash("HASH_SALT_1" + Settings.DeviceID + "HASH_SALT_2") + "HASH_SALT_3" + Menus.Hash(MyCrew + "HASH_SALT_4" + P.ToString()));
+		PostData.AddField("DeviceID", Settings.DeviceID);
+		PostData.AddField("CrewID", Saver.GetInt("CrewID").ToString());
+		PostData.AddField("CrewPrivacy", P.ToString());
+		PostData.AddField("CrewMotto", MyCrew);
+		PostData.AddField("scra", MyCode);
+
+		YourCrew.IsPrivate = CrewMottoPrivacy.isOn;
+
+		WWW www = new WWW("http://gameserver.example/System/FootballClicker/CrewMottoP.php", PostData);
+		yield return www;
+
+        print(www.text);
+		CrewMottoMenu.SetActive(false);
+		// This runs even if the request failed, and it stores the unescaped text.
+		YourCrew.Motto = CrewMottoSubmitBox.text;
+		CrewMineShowMotto();
+		yield return null;
+	}
+
+	IEnumerator AsyncRaidDataGrab()
+	{
+		if (Saver.Get("NextRaidData") != "")
+		{
+			if (DateTime.Now.Subtract(Saver.GetDate("NextRaidTime")).TotalSeconds > 0) ResetAsyncRaid();
+		}
+		else
+		{
+			int Target = 45;
+			if (TotalWeek() == 0) AsyncRaidDataGrabCounter = 0;
+			if (AsyncRaidDataGrabCounter == Target)
+			{
+				print ("grabit");
+				// This leaves 165 steps before the counter can reach Target again.
+				AsyncRaidDataGrabCounter = -120;
+				WWWForm P = new WWWForm();
+				P.AddField("DeviceID", Settings.DeviceID);
+				WWW www = new WWW("http://gameserver.example/System/FootballClicker/FindOpponent.php", P);
+				yield return www;
+				if (string.IsNullOrEmpty(www.error)) {
+				print (www.text);
+					string[] N = Regex.Split(www.text, "`");
+					// A usable reply has five backtick-separated fields, the first being "1".
+					if (N.Length == 5 && N[0] == "1") {
+						ClearRaidNotification();
+						// Integer Range gives 86400 to 259199 seconds, about one to three days; a
+						// tune of 0.5 gives 12 to 36 hours.
+						int R = (int)(UnityEngine.Random.Range(86400, 259200) * Menus.Tune("TuneAsyncRaidNotification"));
+						Saver.Set("NextRaidData", www.text);
+						Saver.Set("NextRaidTime", DateTime.Now.AddSeconds(R).ToString());
+						print("Schedule raid for " + DateTime.Now.AddSeconds(R).ToString());
+						Saver.Save();
+					}
+				}
+			}
+		}
+		yield return null;
+	}
+}
