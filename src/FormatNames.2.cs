@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityScript.Lang;
 using System.Text.RegularExpressions;
 
-[Serializable]
 public partial class FormatNames : MonoBehaviour
 {
     public virtual void Start()
@@ -77,10 +76,4 @@ public partial class FormatNames : MonoBehaviour
     public virtual void Main()
     {
     }
-
-    private string FirstNamesFemale;
-
-    private string FirstNames;
-
-    private string LastNames;
 }

@@ -9,24 +9,6 @@ using System.Text.RegularExpressions;
 
 public partial class Game : MonoBehaviour
 {
-	internal sealed partial class OpponentTickGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
-	{
-		internal sealed partial class OpponentTickEnumerator : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
-		{
-			public override bool MoveNext()
-			{
-				if ( _state == 1 )
-				{
-					return false;
-				}
-				sb.StartCoroutine_Auto(sb.SmoothPoints(false, sb.CalculateOffense(false)));
-				return Yield(2, new WaitForSeconds(1f));
-			}
-			
-		}
-		
-	}
-	
 	[System.Serializable]
 	internal sealed class StartGenerator : Boo.Lang.GenericGenerator<object>
 	{
@@ -298,7 +280,7 @@ public partial class Game : MonoBehaviour
 				{
 					game.TickAchievements();
 				}
-				game.StartCoroutine_Auto(game.CheckAsyncRaid(false));
+				game.StartCoroutine_Auto(game.AsyncRaidDataGrab());
 				if ( !game.SessionTransitioning && !Game.OpponentFound && Game.civData["quarterback"].owned > 0 )
 				{
 					if ( (Saver.GetBoolean("SeenThisGame") && Saver.GetInt("SeasonPractice") == 6) || Saver.GetInt("SeasonPractice") == 7 )

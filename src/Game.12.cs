@@ -7,9 +7,9 @@ using UnityEngine.UI;
 public partial class Game : MonoBehaviour
 {
     // Crew Listing
-    internal sealed partial class bt : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class ListJoinableCrewsGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal sealed partial class bu : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed partial class ListJoinableCrewsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             public override bool MoveNext()
             {
@@ -25,37 +25,37 @@ public partial class Game : MonoBehaviour
                         }
                     case 2:
                         {
-                            this.vm = new RectTransform[this.wg.JoinCrewTops.Length];
-                            this.vn = new RectTransform[this.wg.JoinCrewTops.Length];
-                            this.vo = new bool[this.wg.JoinCrewTops.Length];
-                            for (this.vp = 0; this.vp < this.vm.Length && this.vp < this.wg.ListedCrews.Count; this.vp++)
+                            this.temp = new RectTransform[this.game.JoinCrewTops.Length];
+                            this.tempResize = new RectTransform[this.game.JoinCrewTops.Length];
+                            this.tempClickable = new bool[this.game.JoinCrewTops.Length];
+                            for (this.tempCancel = 0; this.tempCancel < this.temp.Length && this.tempCancel < this.game.ListedCrews.Count; this.tempCancel++)
                             {
-                                this.vm[this.vp] = this.wg.JoinCrewTops[this.vp].gameObject.GetComponent<RectTransform>();
-                                this.vn[this.vp] = this.wg.JoinCrewTops2[this.vp].gameObject.GetComponent<RectTransform>();
-                                float rowWidth = this.wg.CrewJoinRow.GetComponent<RectTransform>().sizeDelta.x + this.wg.CrewJoinPurchaseCenter.sizeDelta.x + this.wg.CrewJoinPurchaseCenterMessageMask.sizeDelta.x;
-                                if (!(this.vm[this.vp].sizeDelta.x >= rowWidth - 70f))
+                                this.temp[this.tempCancel] = this.game.JoinCrewTops[this.tempCancel].gameObject.GetComponent<RectTransform>();
+                                this.tempResize[this.tempCancel] = this.game.JoinCrewTops2[this.tempCancel].gameObject.GetComponent<RectTransform>();
+                                float rowWidth = this.game.CrewJoinRow.GetComponent<RectTransform>().sizeDelta.x + this.game.CrewJoinPurchaseCenter.sizeDelta.x + this.game.CrewJoinPurchaseCenterMessageMask.sizeDelta.x;
+                                if (!(this.temp[this.tempCancel].sizeDelta.x >= rowWidth - 70f))
                                 {
-                                    this.vo[this.vp] = false;
-                                    this.vq = rowWidth / 2f - this.vm[this.vp].sizeDelta.x / 2f;
-                                    this.vr = this.vm[this.vp].anchoredPosition;
-                                    this.vr.x = this.vq;
-                                    this.vm[this.vp].anchoredPosition = this.vr;
-                                    this.vs = 9999;
-                                    this.vt = this.vn[this.vp].anchoredPosition;
-                                    this.vt.x = this.vs;
-                                    this.vn[this.vp].anchoredPosition = this.vt;
+                                    this.tempClickable[this.tempCancel] = false;
+                                    this.cancelEndSize = rowWidth / 2f - this.temp[this.tempCancel].sizeDelta.x / 2f;
+                                    this.cancelEndPos = this.temp[this.tempCancel].anchoredPosition;
+                                    this.cancelEndPos.x = this.cancelEndSize;
+                                    this.temp[this.tempCancel].anchoredPosition = this.cancelEndPos;
+                                    this.joinRow = 9999;
+                                    this.rowPosition = this.tempResize[this.tempCancel].anchoredPosition;
+                                    this.rowPosition.x = this.joinRow;
+                                    this.tempResize[this.tempCancel].anchoredPosition = this.rowPosition;
                                 }
                                 else
                                 {
-                                    this.vo[this.vp] = true;
-                                    this.vu = 100;
-                                    this.vv = this.vm[this.vp].anchoredPosition;
-                                    this.vv.x = this.vu;
-                                    this.vm[this.vp].anchoredPosition = this.vv;
-                                    this.vw = this.vm[this.vp].anchoredPosition.x + this.vm[this.vp].sizeDelta.x + 60f;
-                                    this.vx = this.vn[this.vp].anchoredPosition;
-                                    this.vx.x = this.vw;
-                                    this.vn[this.vp].anchoredPosition = this.vx;
+                                    this.tempClickable[this.tempCancel] = true;
+                                    this.lockedRow = 100;
+                                    this.scratchVector1 = this.temp[this.tempCancel].anchoredPosition;
+                                    this.scratchVector1.x = this.lockedRow;
+                                    this.temp[this.tempCancel].anchoredPosition = this.scratchVector1;
+                                    this.scratchValue1 = this.temp[this.tempCancel].anchoredPosition.x + this.temp[this.tempCancel].sizeDelta.x + 60f;
+                                    this.scratchVector2 = this.tempResize[this.tempCancel].anchoredPosition;
+                                    this.scratchVector2.x = this.scratchValue1;
+                                    this.tempResize[this.tempCancel].anchoredPosition = this.scratchVector2;
                                 }
                             }
                             break;
@@ -65,38 +65,38 @@ public partial class Game : MonoBehaviour
                             break;
                         }
                 }
-                this.vp = 0;
-                while (this.vp < this.vm.Length)
+                this.tempCancel = 0;
+                while (this.tempCancel < this.temp.Length)
                 {
-                    if (this.vo[this.vp])
+                    if (this.tempClickable[this.tempCancel])
                     {
                         float step = 50f * Time.deltaTime * Menus.MainCanvas.scaleFactor;
-                        this.vy = this.vm[this.vp].anchoredPosition.x - step;
-                        this.vz = this.vm[this.vp].anchoredPosition;
-                        this.vz.x = this.vy;
-                        this.vm[this.vp].anchoredPosition = this.vz;
-                        this.wa = this.vn[this.vp].anchoredPosition.x - step;
-                        this.wb = this.vn[this.vp].anchoredPosition;
-                        this.wb.x = this.wa;
-                        this.vn[this.vp].anchoredPosition = this.wb;
-                        if (!(this.vm[this.vp].anchoredPosition.x >= -this.vm[this.vp].sizeDelta.x))
+                        this.scratchValue2 = this.temp[this.tempCancel].anchoredPosition.x - step;
+                        this.scratchVector3 = this.temp[this.tempCancel].anchoredPosition;
+                        this.scratchVector3.x = this.scratchValue2;
+                        this.temp[this.tempCancel].anchoredPosition = this.scratchVector3;
+                        this.scratchValue3 = this.tempResize[this.tempCancel].anchoredPosition.x - step;
+                        this.scratchVector4 = this.tempResize[this.tempCancel].anchoredPosition;
+                        this.scratchVector4.x = this.scratchValue3;
+                        this.tempResize[this.tempCancel].anchoredPosition = this.scratchVector4;
+                        if (!(this.temp[this.tempCancel].anchoredPosition.x >= -this.temp[this.tempCancel].sizeDelta.x))
                         {
-                            float rowWidth = this.wg.CrewJoinRow.GetComponent<RectTransform>().sizeDelta.x + this.wg.CrewJoinPurchaseCenter.sizeDelta.x + this.wg.CrewJoinPurchaseCenterMessageMask.sizeDelta.x;
-                            this.wc = Mathf.Max(rowWidth, this.vn[this.vp].anchoredPosition.x + this.vn[this.vp].sizeDelta.x + 60f);
-                            this.wd = this.vm[this.vp].anchoredPosition;
-                            this.wd.x = this.wc;
-                            this.vm[this.vp].anchoredPosition = this.wd;
+                            float rowWidth = this.game.CrewJoinRow.GetComponent<RectTransform>().sizeDelta.x + this.game.CrewJoinPurchaseCenter.sizeDelta.x + this.game.CrewJoinPurchaseCenterMessageMask.sizeDelta.x;
+                            this.scratchValue4 = Mathf.Max(rowWidth, this.tempResize[this.tempCancel].anchoredPosition.x + this.tempResize[this.tempCancel].sizeDelta.x + 60f);
+                            this.scratchVector5 = this.temp[this.tempCancel].anchoredPosition;
+                            this.scratchVector5.x = this.scratchValue4;
+                            this.temp[this.tempCancel].anchoredPosition = this.scratchVector5;
                         }
-                        if (!(this.vn[this.vp].anchoredPosition.x >= -this.vn[this.vp].sizeDelta.x))
+                        if (!(this.tempResize[this.tempCancel].anchoredPosition.x >= -this.tempResize[this.tempCancel].sizeDelta.x))
                         {
-                            float rowWidth = this.wg.CrewJoinRow.GetComponent<RectTransform>().sizeDelta.x + this.wg.CrewJoinPurchaseCenter.sizeDelta.x + this.wg.CrewJoinPurchaseCenterMessageMask.sizeDelta.x;
-                            this.we = Mathf.Max(rowWidth, this.vm[this.vp].anchoredPosition.x + this.vm[this.vp].sizeDelta.x + 60f);
-                            this.wf = this.vn[this.vp].anchoredPosition;
-                            this.wf.x = this.we;
-                            this.vn[this.vp].anchoredPosition = this.wf;
+                            float rowWidth = this.game.CrewJoinRow.GetComponent<RectTransform>().sizeDelta.x + this.game.CrewJoinPurchaseCenter.sizeDelta.x + this.game.CrewJoinPurchaseCenterMessageMask.sizeDelta.x;
+                            this.scratchValue5 = Mathf.Max(rowWidth, this.temp[this.tempCancel].anchoredPosition.x + this.temp[this.tempCancel].sizeDelta.x + 60f);
+                            this.scratchVector6 = this.tempResize[this.tempCancel].anchoredPosition;
+                            this.scratchVector6.x = this.scratchValue5;
+                            this.tempResize[this.tempCancel].anchoredPosition = this.scratchVector6;
                         }
                     }
-                    this.vp++;
+                    this.tempCancel++;
                 }
                 return this.YieldDefault(3);
             }
@@ -351,7 +351,7 @@ public partial class Game : MonoBehaviour
                                 this.self.ScoreMedals.text = "0";
                                 Saver.Set("CrewMembers", 0);
                                 this.self.CrewMembers = 0;
-                                this.self.TimeSinceLastCrewButton = 60f;
+                                this.self.TimeSinceLastCrewButton = 60;
                                 Saver.Save();
                                 this.self.StartCoroutine_Auto(this.self.CheckCrew());
                             }
@@ -832,45 +832,6 @@ public partial class Game : MonoBehaviour
                         }
                 }
                 return false;
-            }
-        }
-    }
-
-    [System.Serializable]
-    internal sealed partial class co : Boo.Lang.GenericGenerator<WWW>
-    {
-        internal Game zb;
-
-        public co(Game self_)
-        {
-            this.zb = self_;
-        }
-
-        public override System.Collections.Generic.IEnumerator<WWW> GetEnumerator()
-        {
-            return new Game.co.cp(this.zb);
-        }
-
-        [System.Serializable]
-        internal sealed partial class cp : Boo.Lang.GenericGeneratorEnumerator<WWW>, System.Collections.IEnumerator
-        {
-            internal WWWForm zc;
-
-            internal int zd;
-
-            internal int ze;
-
-            internal string zf;
-
-            internal string zg;
-
-            internal WWW zh;
-
-            internal Game zi;
-
-            public cp(Game self_)
-            {
-                this.zi = self_;
             }
         }
     }

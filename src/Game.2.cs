@@ -534,6 +534,7 @@ public partial class Game : MonoBehaviour
         PlayerMenu.SetActive(false);
         StartCoroutine(Tick());
         StartCoroutine(QuarterTick());
+        StartCoroutine(new StartGenerator(this).GetEnumerator());
         StartCoroutine(SpawnBall(true));
         // The random wobble seed is between 0 and 999 on each axis.
         Wobble = new Vector2(UnityEngine.Random.Range(0, 1000), UnityEngine.Random.Range(0, 1000));

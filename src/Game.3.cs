@@ -109,6 +109,41 @@ public partial class Game : MonoBehaviour
     /// </summary>
     public static string ToUnit(int Value, int DecimalPlaces)
     {
+        var Symbol = UnitSymbols();
+        {
+            for (var x = 0; x < Mathf.Infinity; x++)
+            {
+                // Mathf.Pow works in float, so values near a power of 1000 can fall into the
+                // neighbouring bracket.
+                if (Value < Mathf.Pow(1000, x + 1))
+                {
+                    // Truncates to hundredths instead of rounding, so 1999 shows as "1.99K".
+                    var tempValue = (int)Mathf.Floor((Value / Mathf.Pow(1000, x) * 100));
+                    // Values under 1000, and any negative value, take this path and print with no
+                    // suffix and no decimals.
+                    if (x == 0)
+                        return (tempValue * 0.01f).ToString("F0");
+                    // An int tops out near 2.1 * 10^9, so x never passes 3 here; after that the
+                    // symbol list would wrap, and each extra pass would double the suffix string.
+                    var StackCount = (int)Mathf.Floor(x / Symbol.Length);
+                    var Rank = x - StackCount * Symbol.Length;
+                    var LastPart = Symbol[Rank];
+
+                    for (var i = 0; i < StackCount; i++)
+                        LastPart = LastPart + LastPart;
+
+                    return (tempValue * 0.01f).ToString("F" + DecimalPlaces) + LastPart;
+                }
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The unit symbols by power of 1000, shared with Super's text.
+    /// </summary>
+    public static string[] UnitSymbols()
+    {
         var Symbol = new string[56];
         {
             Symbol[0] = "E";
@@ -168,33 +203,7 @@ public partial class Game : MonoBehaviour
             Symbol[54] = "Y";
             Symbol[55] = "Z";
         }
-        {
-            for (var x = 0; x < Mathf.Infinity; x++)
-            {
-                // Mathf.Pow works in float, so values near a power of 1000 can fall into the
-                // neighbouring bracket.
-                if (Value < Mathf.Pow(1000, x + 1))
-                {
-                    // Truncates to hundredths instead of rounding, so 1999 shows as "1.99K".
-                    var tempValue = (int)Mathf.Floor((Value / Mathf.Pow(1000, x) * 100));
-                    // Values under 1000, and any negative value, take this path and print with no
-                    // suffix and no decimals.
-                    if (x == 0)
-                        return (tempValue * 0.01f).ToString("F0");
-                    // An int tops out near 2.1 * 10^9, so x never passes 3 here; after that the
-                    // symbol list would wrap, and each extra pass would double the suffix string.
-                    var StackCount = (int)Mathf.Floor(x / Symbol.Length);
-                    var Rank = x - StackCount * Symbol.Length;
-                    var LastPart = Symbol[Rank];
-
-                    for (var i = 0; i < StackCount; i++)
-                        LastPart = LastPart + LastPart;
-
-                    return (tempValue * 0.01f).ToString("F" + DecimalPlaces) + LastPart;
-                }
-            }
-        }
-        return null;
+        return Symbol;
     }
 
     /// <summary>
@@ -457,21 +466,21 @@ public partial class Game : MonoBehaviour
                 context.Data.Name.fontSize = 30;
 
             if (context.Data.PurchaseButton != null)
-                context.Data.PurchaseButton.onClick.AddListener(new Buy(context, this).Invoke);
+                context.Data.PurchaseButton.onClick.AddListener(new DoPurchaseHandler(context, this).Invoke);
 
             // An object row must carry a Button on its own root.
             context.Data.RowButton = (Button)context.Data.Row.GetComponent(typeof(Button));
-            context.Data.RowButton.onClick.AddListener(new RowAction(this, context).Invoke);
+            context.Data.RowButton.onClick.AddListener(new ShowPlayerHandler(this, context).Invoke);
 
             Rows[Obj.id] = context.Data;
         }
         else
         {
             if (context.Data.Row.tag == "StadiumRow")
-                context.Data.PurchaseButton.onClick.AddListener(new BuyStadium(context, this).Invoke);
+                context.Data.PurchaseButton.onClick.AddListener(new PurchaseStadiumHandler(context, this).Invoke);
             else if (context.Data.AgeValue != null)
             {
-                context.Data.PurchaseButton.onClick.AddListener(new SignCrew(context, this).Invoke);
+                context.Data.PurchaseButton.onClick.AddListener(new SignNewHandler(context, this).Invoke);
                 context.Data.PurchaseValueText.text = Loc.L("Sign").ToUpper();
                 context.Data.AgeTitle.text = Loc.L("Age").ToUpper();
                 context.Data.WeightTitle.text = Loc.L("Weight").ToUpper();
@@ -480,9 +489,9 @@ public partial class Game : MonoBehaviour
                 context.Data.LevelTitle.text = Loc.L("Lv").ToUpper();
             }
             else if (context.Data.Stars != null)
-                context.Data.PurchaseButton.onClick.AddListener(new UpgradeCrewRow(this, context).Invoke);
+                context.Data.PurchaseButton.onClick.AddListener(new PurchaseAchievementHandler(this, context).Invoke);
             else if (context.Data.PurchaseButton != null)
-                context.Data.PurchaseButton.onClick.AddListener(new BuyCrew(context, this).Invoke);
+                context.Data.PurchaseButton.onClick.AddListener(new PurchaseStatHandler(context, this).Invoke);
 
             Rows[context.Id] = context.Data;
         }

@@ -9,7 +9,7 @@ public partial class Game : MonoBehaviour
 	/// each position's stats array and offensiveCovers array refer to other entries by id string,
 	/// so those strings must match an id registered here exactly.
 	/// </summary>
-	override public void SetupCivData()
+	public virtual void SetupCivData()
 	{
 		// Rebuilt from scratch on every call, so entries from an earlier run never survive; each
 		// entry is keyed by its own id, and a repeated id replaces the earlier entry rather than
@@ -282,14 +282,8 @@ public partial class Game : MonoBehaviour
 		civ.suffix						= Loc.L("PTS");
 		civ.initOwned					= 1;
 		civ.subType						= "specialTeams";
-		// Builds the text shown for the kicker from the crew's current effects. It reads
-		// crew.Kicker directly, so it assumes the crew passed in has a kicker.
-		civ.effectText					= delegate (Crew crew) {
-			string t = "";
-			t += Loc.L("KICK_POWER") + nFormat(crew.Kicker.ActiveEffect) + "\n";
-			t += Loc.L("KICK_ACCURACY") + nFormat(crew.Kicker.ActiveEffect2);
-			return t;
-		};
+		// The kicker's row shows his tap points, the points that each kick earns.
+		civ.effectText					= KickerTapPointsText;
 		civData[civ.id] = civ;
 		
 		civ = new CivObj("Offense");
@@ -655,7 +649,7 @@ public partial class Game : MonoBehaviour
 	/// already-translated text in name; SetupCivData has to run again first to get the English
 	/// back.
 	/// </summary>
-	override public void LocalizeCivData()
+	public virtual void LocalizeCivData()
 	{
 		foreach(string k in civData.Keys)
 		{
@@ -715,7 +709,7 @@ public partial class Game : MonoBehaviour
 	/// Registers every tuning value by name. Other code reads these through the name strings, so
 	/// renaming a key here breaks every lookup that uses the old name.
 	/// </summary>
-	override public void InitializeTune()
+	public virtual void InitializeTune()
 	{
 		// Every numeric value is passed as float. The integer values are cast so they match the
 		// float overload of TuneAdd.
@@ -813,7 +807,7 @@ public partial class Game : MonoBehaviour
 	/// Routes a text-box change to a check using the field's name. The names must match exactly,
 	/// and a field whose name is not listed here is ignored.
 	/// </summary>
-	override public void InputFieldChanged(string Name)
+	public virtual void InputFieldChanged(string Name)
 	{
 		// Crew
 		if(Name == "CrewCreateName") 							CrewCheckName();

@@ -8,7 +8,7 @@ using UnityScript.Lang;
 
 public partial class Game
 {
-	public override void ButtonWasPressed( string Name )
+	public virtual void ButtonWasPressed( string Name )
 	{
 		if( Menu.Begins( "MainButtons" ) )
 		{
@@ -178,7 +178,7 @@ public partial class Game
 			}
 			else if( Name == "CrewMottoSubmit" )
 			{
-				StartCoroutine_Auto( CrewMottoSubmitExecute() );
+				StartCoroutine_Auto( CrewMottoSubmitComplete() );
 			}
 		}
 		else if( Menu.Begins( "GameOver" ) )
@@ -395,7 +395,7 @@ public partial class Game
 		}
 	}
 	
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 	
@@ -405,23 +405,23 @@ public partial class Game
 	}
 	
 	[Serializable]
-	internal class RowClosure
+	internal class RowContext
 	{
 		
-		internal RowData Row;
+		internal RowData Data;
 		
-		internal string ButtonName;
+		internal string Id;
 	}
 	
 	[Serializable]
 	internal class DoPurchaseHandler
 	{
 		
-		internal Game.RowClosure Closure;
+		internal Game.RowContext Closure;
 		
 		internal Game Owner;
 		
-		public DoPurchaseHandler( Game.RowClosure Closure, Game Owner )
+		public DoPurchaseHandler( Game.RowContext Closure, Game Owner )
 		{
 			this.Closure = Closure;
 			this.Owner = Owner;
@@ -429,7 +429,7 @@ public partial class Game
 		
 		public void Invoke()
 		{
-			Owner.doPurchase( Closure.Row.Obj, Closure.Row.PurchaseQuantity );
+			Owner.doPurchase( Closure.Data.Obj, Closure.Data.PurchaseQuantity );
 		}
 	}
 	
@@ -439,9 +439,9 @@ public partial class Game
 		
 		internal Game Owner;
 		
-		internal Game.RowClosure Closure;
+		internal Game.RowContext Closure;
 		
-		public ShowPlayerHandler( Game Owner, Game.RowClosure Closure )
+		public ShowPlayerHandler( Game Owner, Game.RowContext Closure )
 		{
 			this.Owner = Owner;
 			this.Closure = Closure;
@@ -449,7 +449,7 @@ public partial class Game
 		
 		public void Invoke()
 		{
-			Owner.ShowPlayer( Closure.Row.Obj );
+			Owner.ShowPlayer( Closure.Data.Obj );
 		}
 	}
 	
@@ -457,11 +457,11 @@ public partial class Game
 	internal class PurchaseStadiumHandler
 	{
 		
-		internal Game.RowClosure Closure;
+		internal Game.RowContext Closure;
 		
 		internal Game Owner;
 		
-		public PurchaseStadiumHandler( Game.RowClosure Closure, Game Owner )
+		public PurchaseStadiumHandler( Game.RowContext Closure, Game Owner )
 		{
 			this.Closure = Closure;
 			this.Owner = Owner;
@@ -469,7 +469,7 @@ public partial class Game
 		
 		public void Invoke()
 		{
-			Owner.PurchaseStadium( Closure.ButtonName );
+			Owner.PurchaseStadium( Closure.Id );
 		}
 	}
 	
@@ -477,11 +477,11 @@ public partial class Game
 	internal class SignNewHandler
 	{
 		
-		internal Game.RowClosure Closure;
+		internal Game.RowContext Closure;
 		
 		internal Game Owner;
 		
-		public SignNewHandler( Game.RowClosure Closure, Game Owner )
+		public SignNewHandler( Game.RowContext Closure, Game Owner )
 		{
 			this.Closure = Closure;
 			this.Owner = Owner;
@@ -491,7 +491,7 @@ public partial class Game
 		{
 			// The trailing character of the button name selects the slot, so these button names
 			// must end in a single identifying character.
-			Owner.SignNew( Closure.ButtonName.Substring( Closure.ButtonName.Length - 1 ) );
+			Owner.SignNew( Closure.Id.Substring( Closure.Id.Length - 1 ) );
 		}
 	}
 	
@@ -501,9 +501,9 @@ public partial class Game
 		
 		internal Game Owner;
 		
-		internal Game.RowClosure Closure;
+		internal Game.RowContext Closure;
 		
-		public PurchaseAchievementHandler( Game Owner, Game.RowClosure Closure )
+		public PurchaseAchievementHandler( Game Owner, Game.RowContext Closure )
 		{
 			this.Owner = Owner;
 			this.Closure = Closure;
@@ -513,7 +513,7 @@ public partial class Game
 		{
 			// Same naming rule as SignNewHandler: the final character of the button name
 			// identifies the item.
-			Owner.PurchaseAchievement( Closure.Row.PurchaseQuantity, Closure.ButtonName.Substring( Closure.ButtonName.Length - 1 ) );
+			Owner.PurchaseAchievement( Closure.Data.PurchaseQuantity, Closure.Id.Substring( Closure.Id.Length - 1 ) );
 		}
 	}
 	
@@ -521,11 +521,11 @@ public partial class Game
 	internal class PurchaseStatHandler
 	{
 		
-		internal Game.RowClosure Closure;
+		internal Game.RowContext Closure;
 		
 		internal Game Owner;
 		
-		public PurchaseStatHandler( Game.RowClosure Closure, Game Owner )
+		public PurchaseStatHandler( Game.RowContext Closure, Game Owner )
 		{
 			this.Closure = Closure;
 			this.Owner = Owner;
@@ -533,7 +533,7 @@ public partial class Game
 		
 		public void Invoke()
 		{
-			Owner.PurchaseStat( Closure.Row.PurchaseQuantity, Closure.ButtonName.Substring( Closure.ButtonName.Length - 1 ) );
+			Owner.PurchaseStat( Closure.Data.PurchaseQuantity, Closure.Id.Substring( Closure.Id.Length - 1 ) );
 		}
 	}
 	
@@ -993,7 +993,7 @@ public partial class Game
 		
 		public override IEnumerator< object > GetEnumerator()
 		{
-			return new Game.CountPickupGenerator.af( Index, Self );
+			return new Game.CountPickupGenerator.CollectPickupEnumerator( Index, Self );
 		}
 	}
 }

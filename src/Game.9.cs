@@ -6,7 +6,7 @@ using UnityEngine;
 
 public partial class Game : MonoBehaviour
 {
-	internal sealed partial class CollectPickupGenerator : GenericGenerator<object>
+	internal sealed partial class CountPickupGenerator : GenericGenerator<object>
 	{
 		[Serializable]
 		internal sealed class CollectPickupEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
@@ -568,73 +568,6 @@ public partial class Game : MonoBehaviour
 				self.UpdatePanes();
 				YieldDefault(1);
 				return false;
-			}
-		}
-	}
-
-	[Serializable]
-	internal sealed partial class StartMatchGenerator : GenericGenerator<WaitForSeconds>
-	{
-		internal string TheTextToUse;
-
-		internal bool IsRaid;
-
-		internal Game self;
-
-		public StartMatchGenerator(string TheTextToUse, bool IsRaid, Game self_)
-		{
-			this.TheTextToUse = TheTextToUse;
-			this.IsRaid = IsRaid;
-			self = self_;
-		}
-
-		public override IEnumerator<WaitForSeconds> GetEnumerator()
-		{
-			return new StartMatchEnumerator(TheTextToUse, IsRaid, self);
-		}
-
-		[Serializable]
-		internal sealed partial class StartMatchEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
-		{
-			internal string[] textParts;
-
-			internal float delay;
-
-			internal int index;
-
-			internal CivObj civ;
-
-			internal IEnumerator civEnumerator;
-
-			internal CivObj otherCiv;
-
-			internal IEnumerator otherCivEnumerator;
-
-			internal int count;
-
-			internal int j;
-
-			internal RectTransform rect;
-
-			internal float elapsed;
-
-			internal Vector3 startPosition;
-
-			internal float t;
-
-			internal Color color;
-
-			internal string TheTextToUse;
-
-			internal bool IsRaid;
-
-			internal Game self;
-
-			public StartMatchEnumerator(string TheTextToUse, bool IsRaid, Game self_)
-			{
-				this.TheTextToUse = TheTextToUse;
-				this.IsRaid = IsRaid;
-				self = self_;
 			}
 		}
 	}

@@ -1,0 +1,85 @@
+// Stand-in for Unity's Application, SystemInfo and SystemLanguage: platform facts read from environment variables.
+using System;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                string value = Environment.GetEnvironmentVariable("UNITY_LANGUAGE");
+                if (Enum.TryParse(value, true, out SystemLanguage language) && Enum.IsDefined(language) && !char.IsDigit(value[0]))
+                {
+                    return language;
+                }
+                return SystemLanguage.English;
+            }
+        }
+
+        public static void OpenURL(string url)
+        {
+            Console.WriteLine("OpenURL: " + url);
+        }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                string id = Environment.GetEnvironmentVariable("UNITY_DEVICE_ID");
+                return string.IsNullOrEmpty(id) ? "local-device" : id;
+            }
+        }
+    }
+
+    public enum SystemLanguage
+    {
+        Afrikaans,
+        Arabic,
+        Basque,
+        Belarusian,
+        Bulgarian,
+        Catalan,
+        Chinese,
+        Czech,
+        Danish,
+        Dutch,
+        English,
+        Estonian,
+        Faroese,
+        Finnish,
+        French,
+        German,
+        Greek,
+        Hebrew,
+        Hungarian,
+        Icelandic,
+        Indonesian,
+        Italian,
+        Japanese,
+        Korean,
+        Latvian,
+        Lithuanian,
+        Norwegian,
+        Polish,
+        Portuguese,
+        Romanian,
+        Russian,
+        SerboCroatian,
+        Slovak,
+        Slovenian,
+        Spanish,
+        Swedish,
+        Thai,
+        Turkish,
+        Ukrainian,
+        Vietnamese,
+        ChineseSimplified,
+        ChineseTraditional,
+        Unknown
+    }
+}

@@ -1,0 +1,87 @@
+// Stand-in for Unity's UnityEngine.PlayerPrefs: string key/values kept in a JSON file (env UNITY_PLAYERPREFS).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> values;
+
+        static string FilePath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS");
+                return string.IsNullOrEmpty(path) ? "PlayerPrefs.json" : path;
+            }
+        }
+
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                if (values == null)
+                {
+                    values = File.Exists(FilePath)
+                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? new Dictionary<string, string>()
+                        : new Dictionary<string, string>();
+                }
+                return values;
+            }
+        }
+
+        public static string GetString(string key)
+        {
+            return GetString(key, "");
+        }
+
+        public static string GetString(string key, string defaultValue)
+        {
+            return Values.TryGetValue(key, out string value) ? value : defaultValue;
+        }
+
+        public static void SetString(string key, string value)
+        {
+            Values[key] = value;
+        }
+
+        public static int GetInt(string key)
+        {
+            return GetInt(key, 0);
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            return Values.TryGetValue(key, out string value) && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int number) ? number : defaultValue;
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            Values[key] = value.ToString(CultureInfo.InvariantCulture);
+        }
+
+        public static bool HasKey(string key)
+        {
+            return Values.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            Values.Remove(key);
+        }
+
+        public static void Save()
+        {
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+        }
+
+        internal static void Unload()
+        {
+            values = null;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for Unity's UnityEngine.Time: game time, advanced by Engine.Frame.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time
+        {
+            get { return (float)Engine.time; }
+        }
+
+        public static float deltaTime { get; internal set; }
+    }
+}
