@@ -23,6 +23,8 @@ public struct Super : IComparable<Super>
         E = Exponent;
         if (M == 0 || double.IsNaN(M) || double.IsInfinity(M))
         {
+            // A negative zero would show as "-0".
+            M = M == 0 ? 0 : M;
             E = 0;
             return;
         }
