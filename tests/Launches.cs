@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text.Json;
+using UnityEngine;
+using Xunit;
+
+// The game's state is static, as in Unity: one launch at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Launches the game through example/'s scene as a player would, each test with its own save file
+/// and device; with no server unless a test starts the stand-in.
+/// </summary>
+public abstract class Launches : IDisposable
+{
+    protected readonly string SaveFile = Path.GetTempFileName();
+    protected Session S;
+
+    protected Launches()
+    {
+        File.Delete(SaveFile);
+        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", SaveFile);
+        Environment.SetEnvironmentVariable("UNITY_LANGUAGE", null);
+        Environment.SetEnvironmentVariable("UNITY_DEVICE_ID", "device-a");
+        Environment.SetEnvironmentVariable("UNITY_DEBUG", null);
+        Environment.SetEnvironmentVariable("UNITY_WWW_HOST", "http://127.0.0.1:" + FreePort());
+    }
+
+    public virtual void Dispose()
+    {
+        File.Delete(SaveFile);
+    }
+
+    protected Game G { get { return S.Game; } }
+
+    protected static int FreePort()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    protected Session Launch()
+    {
+        S = new Session();
+        return S;
+    }
+
+    /// <summary>
+    /// A first launch: the name is entered and the tutorial popups are closed.
+    /// </summary>
+    protected Session NewPlayer(string Name)
+    {
+        Launch();
+        Assert.True(S.Type("LoginInput", Name));
+        Assert.True(S.Press("LoginSubmit"));
+        ClosePopups();
+        return S;
+    }
+
+    /// <summary>
+    /// The player quits; the save is changed as given and the game launched again.
+    /// </summary>
+    protected Session Relaunch(Dictionary<string, string> Changes)
+    {
+        PlayerPrefs.Save();
+        Dictionary<string, string> save = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(SaveFile));
+        foreach (KeyValuePair<string, string> change in Changes)
+            save[change.Key] = change.Value;
+        File.WriteAllText(SaveFile, JsonSerializer.Serialize(save));
+        Launch();
+        ClosePopups();
+        return S;
+    }
+
+    /// <summary>
+    /// A saved position of the player's team (SaveGame's layout) with six stats.
+    /// </summary>
+    protected static string Player(int Owned, int Age, int Stat)
+    {
+        string text = "owned," + Owned + "~nameF,Sam~nameL,Hill~age," + Age + "~wt,200~ht,72~signed,True~sup,False";
+        for (int i = 0; i < 6; i++)
+            text += "~stat" + i + "," + Stat;
+        return text;
+    }
+
+    /// <summary>
+    /// Closes every popup that shows within the next seconds.
+    /// </summary>
+    protected void ClosePopups()
+    {
+        S.Wait(2.1f);
+        while (S.Press("PopupClose"))
+            S.Wait(2.1f);
+    }
+
+    protected string Text(string Name)
+    {
+        foreach (string line in S.Show(Name))
+            if (line.StartsWith(Name + ": "))
+                return line.Substring(Name.Length + 2);
+        return null;
+    }
+
+    protected T Field<T>(string Name)
+    {
+        return (T)typeof(Game).GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(G);
+    }
+
+    protected static void NoExceptions()
+    {
+        Assert.Empty(Engine.Exceptions);
+    }
+}
