@@ -47,7 +47,8 @@ public class Menus : MonoBehaviour
 
 	static Dictionary<string, float> Tunes;
 	static Dictionary<string, string> TuneTexts;
-	static TimeSpan ServerOffset;
+	static DateTime ServerTimeAtSync;
+	static float RealtimeAtSync;
 
 	Game TheGame;
 	string PressedName = string.Empty;
@@ -66,7 +67,6 @@ public class Menus : MonoBehaviour
 		TuneTexts = new Dictionary<string, string>();
 		Touches = new List<CustomTouch>();
 		ServerTimeSynced = false;
-		ServerOffset = TimeSpan.Zero;
 		PopupMenu = PopupPanel;
 		MainCanvas = RootCanvas;
 		PlayerName = Saver.Get("PlayerName");
@@ -290,7 +290,8 @@ public class Menus : MonoBehaviour
 			long seconds;
 			if (string.IsNullOrEmpty(www.error) && long.TryParse(www.text, out seconds))
 			{
-				ServerOffset = DateTimeOffset.FromUnixTimeSeconds(seconds).UtcDateTime - DateTime.UtcNow;
+				ServerTimeAtSync = DateTimeOffset.FromUnixTimeSeconds(seconds).LocalDateTime;
+				RealtimeAtSync = Time.realtimeSinceStartup;
 				ServerTimeSynced = true;
 				yield break;
 			}
@@ -301,11 +302,14 @@ public class Menus : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Now, on the server's clock.
+	/// Now, on the server's clock: its time when synced plus the time run since, so that the
+	/// device's clock does not count. The device's clock until it is synced.
 	/// </summary>
 	public virtual DateTime ServerTime()
 	{
-		return DateTime.Now + ServerOffset;
+		if (!ServerTimeSynced)
+			return DateTime.Now;
+		return ServerTimeAtSync.AddSeconds(Time.realtimeSinceStartup - RealtimeAtSync);
 	}
 
 	// STRINGS FOR THE SERVER

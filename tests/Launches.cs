@@ -46,6 +46,16 @@ public abstract class Launches : IDisposable
         return port;
     }
 
+    /// <summary>
+    /// A free loopback port for the server stand-in, which the game's requests then reach.
+    /// </summary>
+    protected static int ServerPort()
+    {
+        int port = FreePort();
+        Environment.SetEnvironmentVariable("UNITY_WWW_HOST", "http://127.0.0.1:" + port);
+        return port;
+    }
+
     protected Session Launch()
     {
         S = new Session();
@@ -91,13 +101,34 @@ public abstract class Launches : IDisposable
     }
 
     /// <summary>
-    /// Closes every popup that shows within the next seconds.
+    /// Closes the popups as they show, until none has shown for four seconds.
     /// </summary>
     protected void ClosePopups()
     {
-        S.Wait(2.1f);
-        while (S.Press("PopupClose"))
-            S.Wait(2.1f);
+        for (int quiet = 0; quiet < 4; )
+        {
+            S.Wait(1f);
+            quiet = S.Press("PopupClose") ? 0 : quiet + 1;
+        }
+    }
+
+    /// <summary>
+    /// Everything the game writes to standard output while Action runs.
+    /// </summary>
+    protected static string Output(Action Action)
+    {
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            Action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
     }
 
     protected string Text(string Name)

@@ -195,18 +195,7 @@ public class PracticeTests : Launches
     [Fact]
     public void FormatNamesPrintsItsThreeLists()
     {
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            Scene.LaunchFormatNames();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        string[] lines = output.ToString().Trim().Split(Environment.NewLine);
+        string[] lines = Output(Scene.LaunchFormatNames).Trim().Split(Environment.NewLine);
         Assert.Equal(3, lines.Length);
         Assert.Equal("\"" + string.Join("\",\"", Names.LastNames) + "\"", lines[0]);
         Assert.Equal("\"" + string.Join("\",\"", Names.FirstNamesMale) + "\"", lines[1]);

@@ -13,10 +13,9 @@ namespace ServerStandIn
             var exit = new ManualResetEventSlim();
             using (new CrewServer(port))
             {
+                // Runs until Ctrl+C or a termination signal, also in the background.
                 Console.CancelKeyPress += (sender, e) => { e.Cancel = true; exit.Set(); };
-                var stdin = new Thread(() => { while (Console.In.ReadLine() != null) { } exit.Set(); });
-                stdin.IsBackground = true;
-                stdin.Start();
+                AppDomain.CurrentDomain.ProcessExit += (sender, e) => exit.Set();
                 Console.WriteLine("Server stand-in listening on http://127.0.0.1:" + port);
                 exit.Wait();
             }

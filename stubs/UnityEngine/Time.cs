@@ -9,5 +9,13 @@ namespace UnityEngine
         }
 
         public static float deltaTime { get; internal set; }
+
+        /// <summary>
+        /// Seconds since the start; the frames are the stand-in's only clock, so it equals time.
+        /// </summary>
+        public static float realtimeSinceStartup
+        {
+            get { return (float)Engine.time; }
+        }
     }
 }
