@@ -86,16 +86,17 @@ public partial class Game : MonoBehaviour
 	/// One side's points per second: each offense player's output less the defenders that cover
 	/// him, which only play once an opponent is found or a match is on. Where a defender
 	/// overpowers his man, half of the spillover counts against the team. Your side gets the
-	/// stadium bonus, 2i+1 percent for each owned upgrade i. The kickers score by kicks instead.
+	/// stadium bonus, 2i+1 percent for each owned upgrade i.
 	/// </summary>
 	public virtual Super CalculateOffense(bool Yours)
 	{
 		Super total = default(Super);
 		foreach (CivObj player in Yours ? offenseData : offenseDataOpp)
 		{
-			if (player.id == "kicker" || player.id == "ekicker")
-				continue;
 			Super net = player.efficiency();
+			// Kickers score by kicks, and a position without output has nobody to defend.
+			if (player.id == "kicker" || player.id == "ekicker" || net == 0f)
+				continue;
 			if (OpponentFound || InGame)
 				net += player.negativeEfficiency();
 			total += net < 0f ? net * 0.5f : net;

@@ -80,10 +80,11 @@ public abstract class Launches : IDisposable
     protected Session Relaunch(Dictionary<string, string> Changes)
     {
         PlayerPrefs.Save();
-        Dictionary<string, string> save = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(SaveFile));
+        string file = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS");
+        Dictionary<string, string> save = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
         foreach (KeyValuePair<string, string> change in Changes)
             save[change.Key] = change.Value;
-        File.WriteAllText(SaveFile, JsonSerializer.Serialize(save));
+        File.WriteAllText(file, JsonSerializer.Serialize(save));
         Launch();
         ClosePopups();
         return S;

@@ -119,6 +119,30 @@ public class PracticeTests : Launches
     }
 
     [Fact]
+    public void AChallengeThatIsDueAtLaunchIsPlayed()
+    {
+        NewPlayer("Ann Lee");
+        Relaunch(new Dictionary<string, string> { { "SeasonWeek", "4" }, { "NextRaidData", "1`Cid%20Stone`CS`Stone%20Crew`2" },
+            { "NextRaidTime", DateTime.Now.AddSeconds(-30).ToString() }, { "kicker", Player(60, 22, 60) } });
+        Assert.Equal("CHALLENGE", G.VersusWeek.text);
+        Assert.Equal("CID STONE", G.VersusNameOpp.text);
+        Assert.Equal("(CS) STONE CREW", G.VersusNameCrewOpp.text);
+        Assert.Equal("", Saver.Get("NextRaidData"));
+        while (!Game.InGame)
+            S.Wait(0.5f);
+        while (Game.InGame)
+            S.Tap();
+        S.Wait(3f);
+        Assert.Equal("VICTORY", Text("GameOverResult"));
+        // A challenge pays no medals and leaves the week as it was.
+        Assert.Equal("0", Text("GameOverPayoutMedals"));
+        Assert.True(S.Press(G.GameOverBonusMenu.activeSelf ? "GameOverBonusExit" : "GameOverExit"));
+        ClosePopups();
+        Assert.Equal(4, Saver.GetInt("SeasonWeek"));
+        NoExceptions();
+    }
+
+    [Fact]
     public void ASecondLaunchReloadsTheSave()
     {
         NewPlayer("Ann Lee");

@@ -70,18 +70,20 @@ public class TeamTests : Launches
     [Fact]
     public void SigningANewPlayerReplacesHimAndKeepsTheLevel()
     {
-        Week(3, "1e6", 0, "quarterback", Player(5, 24, 60));
+        // The candidates' prices grow steeply with their overall.
+        Week(3, "1e12", 0, "quarterback", Player(5, 24, 60));
         Assert.True(S.Row("quarterback", false));
         Assert.True(S.Press("PlayerButtonsSign"));
         // The last row is never the superstar, so it costs cash.
         RowData row = G.Rows["SignRow7"];
         string first = row.Name.text;
+        Super cash = Saver.GetSuper("Cash");
         Assert.True(S.Row("SignRow7", true));
         CivObj quarterback = Game.civData["quarterback"];
         Assert.Equal(first, quarterback.nameFirst.ToUpper());
         Assert.Equal(5, quarterback.owned);
         Assert.False(quarterback.superstar);
-        Assert.True(Saver.GetSuper("Cash") < 1e6f);
+        Assert.True(Saver.GetSuper("Cash") < cash);
         NoExceptions();
     }
 

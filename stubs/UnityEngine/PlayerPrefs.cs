@@ -11,6 +11,9 @@ namespace UnityEngine
     {
         static Dictionary<string, string> values;
 
+        // The file the values came from; Save writes back to it.
+        static string loadedFrom;
+
         static string FilePath
         {
             get
@@ -26,6 +29,7 @@ namespace UnityEngine
             {
                 if (values == null)
                 {
+                    loadedFrom = FilePath;
                     values = File.Exists(FilePath)
                         ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? new Dictionary<string, string>()
                         : new Dictionary<string, string>();
@@ -76,7 +80,8 @@ namespace UnityEngine
 
         public static void Save()
         {
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+            string json = JsonSerializer.Serialize(Values);
+            File.WriteAllText(loadedFrom, json);
         }
 
         internal static void Unload()
