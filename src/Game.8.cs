@@ -489,8 +489,8 @@ public partial class Game
 		
 		public void Invoke()
 		{
-			// The trailing character of the button name selects the slot, so these button names
-			// must end in a single identifying character.
+			// The trailing character of the row's id selects the slot, so these row ids must end in
+			// a single identifying character.
 			Owner.SignNew( Closure.Id.Substring( Closure.Id.Length - 1 ) );
 		}
 	}
@@ -511,8 +511,8 @@ public partial class Game
 		
 		public void Invoke()
 		{
-			// Same naming rule as SignNewHandler: the final character of the button name
-			// identifies the item.
+			// Same naming rule as SignNewHandler: the final character of the row's id identifies
+			// the item.
 			Owner.PurchaseAchievement( Closure.Data.PurchaseQuantity, Closure.Id.Substring( Closure.Id.Length - 1 ) );
 		}
 	}
