@@ -10,22 +10,10 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width { get; set; }
-
-        public int height { get; set; }
     }
 
     public class Texture2D : Texture
     {
-        public Texture2D()
-        {
-        }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public class Sprite : Object

@@ -1,9 +1,7 @@
 // Stand-in for Unity's UnityEngine.Color and Color32: RGBA colours as floats (0..1) and bytes.
-using System;
-
 namespace UnityEngine
 {
-    public struct Color : IEquatable<Color>
+    public struct Color
     {
         public float r;
         public float g;
@@ -27,50 +25,10 @@ namespace UnityEngine
             get { return new Color(1f, 1f, 1f, 1f); }
         }
 
-        public static Color black
-        {
-            get { return new Color(0f, 0f, 0f, 1f); }
-        }
-
-        public static Color clear
-        {
-            get { return new Color(0f, 0f, 0f, 0f); }
-        }
-
         public static Color Lerp(Color a, Color b, float t)
         {
             t = Mathf.Clamp(t, 0f, 1f);
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-        }
-
-        public static bool operator ==(Color a, Color b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(Color a, Color b)
-        {
-            return !a.Equals(b);
-        }
-
-        public bool Equals(Color other)
-        {
-            return r == other.r && g == other.g && b == other.b && a == other.a;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Color c && Equals(c);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(r, g, b, a);
-        }
-
-        public override string ToString()
-        {
-            return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")";
         }
     }
 

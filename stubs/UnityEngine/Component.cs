@@ -23,17 +23,6 @@ namespace UnityEngine
             set { owner.name = value; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
-        public Renderer renderer
-        {
-            get { return owner.renderer; }
-        }
-
         public Rigidbody rigidbody
         {
             get { return owner.rigidbody; }
@@ -62,21 +51,6 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type)
         {
             return owner.GetComponentsInChildren(type);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            return owner.GetComponentsInChildren(type, includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return owner.GetComponentsInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return owner.GetComponentsInChildren<T>(includeInactive);
         }
     }
 

@@ -4,8 +4,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material material { get; set; }
-
-        public bool enabled { get; set; } = true;
     }
 
     public class MeshFilter : Component
@@ -44,11 +42,6 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
     }
 

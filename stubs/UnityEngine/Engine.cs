@@ -127,41 +127,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void DestroyGameObject(GameObject gameObject)
-        {
-            Transform transform = gameObject.transform;
-            if (transform.parentTransform != null)
-            {
-                transform.parentTransform.children.Remove(transform);
-                transform.parentTransform = null;
-            }
-            Forget(gameObject);
-        }
-
-        internal static void ForgetComponent(Component component)
-        {
-            component.destroyed = true;
-            if (component is MonoBehaviour behaviour)
-            {
-                behaviours.Remove(behaviour);
-                StopRoutines(behaviour, null, null);
-            }
-        }
-
-        static void Forget(GameObject gameObject)
-        {
-            gameObject.destroyed = true;
-            objects.Remove(gameObject);
-            foreach (Component component in gameObject.components)
-            {
-                ForgetComponent(component);
-            }
-            foreach (Transform child in gameObject.transform.children)
-            {
-                Forget(child.gameObject);
-            }
-        }
-
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body, string name)
         {
             if (body == null)

@@ -9,10 +9,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true, "Untagged")
         {
             AttachComponent(new RectTransform());
@@ -129,22 +125,6 @@ namespace UnityEngine
             var found = new List<Component>();
             CollectInChildren(type, includeInactive, found);
             return found.ToArray();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            Component[] found = GetComponentsInChildren(typeof(T), includeInactive);
-            var typed = new T[found.Length];
-            for (int i = 0; i < found.Length; i++)
-            {
-                typed[i] = (T)(object)found[i];
-            }
-            return typed;
         }
 
         public void SendMessage(string methodName, object value)

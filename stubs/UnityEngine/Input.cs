@@ -99,21 +99,12 @@ namespace UnityEngine
 
     public enum TouchPhase
     {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Began
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
-        Space = 32,
         A = 97,
         B,
         C,

@@ -44,11 +44,6 @@ namespace UnityEngine
             Engine.StopRoutines(this, null, routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            Engine.StopRoutines(this, null, null);
-        }
-
         Coroutine StartNamed(string methodName, bool hasValue, object value)
         {
             MethodInfo method = Engine.FindMethod(GetType(), methodName, hasValue ? 1 : 0);

@@ -12,11 +12,6 @@ namespace UnityEngine
 
         public virtual string name { get; set; } = "";
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static Object Instantiate(Object original)
         {
             if (original == null)
@@ -36,32 +31,6 @@ namespace UnityEngine
             var asset = (Object)original.MemberwiseClone();
             asset.name = original.name + "(Clone)";
             return asset;
-        }
-
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject gameObject)
-            {
-                Engine.DestroyGameObject(gameObject);
-            }
-            else if (obj is Component component && !(component is Transform))
-            {
-                component.gameObject.components.Remove(component);
-                Engine.ForgetComponent(component);
-            }
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var found = new List<Object>();
-            foreach (GameObject gameObject in Engine.objects)
-            {
-                if (gameObject.activeInHierarchy)
-                {
-                    gameObject.CollectOfType(type, found);
-                }
-            }
-            return found.ToArray();
         }
 
         static GameObject CloneHierarchy(GameObject original, Dictionary<Object, Object> map)

@@ -46,8 +46,6 @@ namespace UnityEngine
 
         public struct Particle
         {
-            public Vector3 position { get; set; }
-
             public Vector3 velocity { get; set; }
         }
     }

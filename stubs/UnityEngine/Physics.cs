@@ -16,7 +16,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
     }
 
     public static class Physics

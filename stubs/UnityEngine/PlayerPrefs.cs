@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.PlayerPrefs: string key/values kept in a JSON file (env UNITY_PLAYERPREFS).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -51,31 +50,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Values[key] = value;
-        }
-
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            return Values.TryGetValue(key, out string value) && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int number) ? number : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            Values[key] = value.ToString(CultureInfo.InvariantCulture);
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
         }
 
         public static void Save()

@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         public Vector3 eulerAngles { get; set; }
 
-        public static Quaternion identity
-        {
-            get { return new Quaternion(); }
-        }
-
         public static Quaternion Euler(Vector3 euler)
         {
             return new Quaternion { eulerAngles = euler };

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float x;
         public float y;
@@ -73,25 +73,9 @@ namespace UnityEngine
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
 
-        public static Vector3 operator *(float d, Vector3 a)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
         public static Vector3 operator /(Vector3 a, float d)
         {
             return new Vector3(a.x / d, a.y / d, a.z / d);
-        }
-
-        public static bool operator ==(Vector3 a, Vector3 b)
-        {
-            Vector3 d = a - b;
-            return d.x * d.x + d.y * d.y + d.z * d.z < 1e-10f;
-        }
-
-        public static bool operator !=(Vector3 a, Vector3 b)
-        {
-            return !(a == b);
         }
 
         public static implicit operator Vector2(Vector3 v)
@@ -102,26 +86,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0f);
-        }
-
-        public bool Equals(Vector3 other)
-        {
-            return x == other.x && y == other.y && z == other.z;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector3 v && Equals(v);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y, z);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ", " + z.ToString("F2") + ")";
         }
     }
 }
