@@ -119,18 +119,10 @@ public class CrewTests : Launches
 
         // The week's match finds Bob, now in no crew, and the win adds a medal on the server.
         Relaunch(new Dictionary<string, string> { { "SeasonPractice", "6" }, { "ProgressRemaining", "1e0" }, { "kicker", Player(60, 22, 60) } });
-        S.Tap();
-        for (int i = 0; i < 60 && !Game.InGame; i++)
-        {
-            ClosePopups();
-            S.Wait(0.5f);
-        }
-        Assert.Equal("BOB RAY", Text("ScoreMatchNameOpp"));
-        while (Game.InGame)
-            S.Tap();
-        S.Wait(3f);
+        PlayMatch();
+        Assert.Equal("BOB RAY", Text("GameOverNameOpp"));
         Assert.Equal("1", Text("GameOverPayoutMedals"));
-        Assert.True(S.Press(G.GameOverBonusMenu.activeSelf ? "GameOverBonusExit" : "GameOverExit"));
+        LeaveResult();
         ClosePopups();
         Assert.Equal(1, Saver.GetInt("WeeklyRewards"));
         Assert.True(S.Press("MainButtonsCrew"));

@@ -132,6 +132,39 @@ public abstract class Launches : IDisposable
         return output.ToString();
     }
 
+    /// <summary>
+    /// Plays the game day that starts on the next tap: through the popups and the versus screen,
+    /// then tapping through the match; the result stays on screen.
+    /// </summary>
+    protected void PlayMatch()
+    {
+        S.Tap();
+        for (int i = 0; i < 60 && !Game.InGame; i++)
+        {
+            ClosePopups();
+            S.Wait(0.5f);
+        }
+        TapThroughMatch();
+    }
+
+    protected void TapThroughMatch()
+    {
+        for (int i = 0; i < 60 && !Game.InGame; i++)
+            S.Wait(0.5f);
+        Assert.True(Game.InGame);
+        while (Game.InGame)
+            S.Tap();
+        S.Wait(3f);
+    }
+
+    /// <summary>
+    /// Leaves the match's result; a won match may offer a bonus video in place of the exit.
+    /// </summary>
+    protected void LeaveResult()
+    {
+        Assert.True(S.Press(G.GameOverBonusMenu.activeSelf ? "GameOverBonusExit" : "GameOverExit"));
+    }
+
     protected string Text(string Name)
     {
         foreach (string line in S.Show(Name))

@@ -56,24 +56,6 @@ public class PracticeTests : Launches
         NoExceptions();
     }
 
-    /// <summary>
-    /// Plays the game day that starts on the next tap, tapping through the match, and leaves the
-    /// result on screen.
-    /// </summary>
-    void PlayMatch()
-    {
-        S.Tap();
-        for (int i = 0; i < 60 && !Game.InGame; i++)
-        {
-            ClosePopups();
-            S.Wait(0.5f);
-        }
-        Assert.True(Game.InGame);
-        while (Game.InGame)
-            S.Tap();
-        S.Wait(3f);
-    }
-
     [Fact]
     public void AMatchAgainstTheBotIsWonAndTheWeekAdvances()
     {
@@ -83,7 +65,7 @@ public class PracticeTests : Launches
         Assert.Equal("AI PLAYER", Text("GameOverNameOpp"));
         Assert.Equal("VICTORY", Text("GameOverResult"));
         Assert.Equal(1, Saver.GetInt("totalWins"));
-        Assert.True(S.Press("GameOverExit"));
+        LeaveResult();
         ClosePopups();
         S.Wait(2f);
         Assert.Equal(2, Saver.GetInt("SeasonWeek"));
@@ -101,8 +83,7 @@ public class PracticeTests : Launches
         PlayMatch();
         Assert.Equal("VICTORY", Text("GameOverResult"));
         Assert.Equal("1", Text("GameOverPayoutTrophies"));
-        // A won match may offer a bonus video instead of the exit.
-        Assert.True(S.Press(G.GameOverBonusMenu.activeSelf ? "GameOverBonusExit" : "GameOverExit"));
+        LeaveResult();
         S.Wait(1f);
         Assert.True(G.ChampionMenu.activeSelf);
         Assert.Equal(1, Saver.GetInt("TotalChampionships"));
@@ -128,15 +109,11 @@ public class PracticeTests : Launches
         Assert.Equal("CID STONE", G.VersusNameOpp.text);
         Assert.Equal("(CS) STONE CREW", G.VersusNameCrewOpp.text);
         Assert.Equal("", Saver.Get("NextRaidData"));
-        while (!Game.InGame)
-            S.Wait(0.5f);
-        while (Game.InGame)
-            S.Tap();
-        S.Wait(3f);
+        TapThroughMatch();
         Assert.Equal("VICTORY", Text("GameOverResult"));
         // A challenge pays no medals and leaves the week as it was.
         Assert.Equal("0", Text("GameOverPayoutMedals"));
-        Assert.True(S.Press(G.GameOverBonusMenu.activeSelf ? "GameOverBonusExit" : "GameOverExit"));
+        LeaveResult();
         ClosePopups();
         Assert.Equal(4, Saver.GetInt("SeasonWeek"));
         NoExceptions();
