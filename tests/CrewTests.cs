@@ -118,7 +118,7 @@ public class CrewTests : Launches
         Assert.Equal("1/20", Text("CrewMineMembersValue"));
 
         // The week's match finds Bob, now in no crew, and the win adds a medal on the server.
-        Relaunch(new Dictionary<string, string> { { "SeasonPractice", "6" }, { "ProgressRemaining", "1e0" }, { "kicker", Player(60, 22, 60) } });
+        Relaunch(new Dictionary<string, string> { { "SeasonPractice", "6" }, { "ProgressRemaining", "1e0" }, { "kicker", Player(80, 22, 60) } });
         PlayMatch();
         Assert.Equal("BOB RAY", Text("GameOverNameOpp"));
         Assert.Equal("1", Text("GameOverPayoutMedals"));
