@@ -278,6 +278,12 @@ public partial class Game : MonoBehaviour
                             }
                             else
                                 this.self.CrewConnectionError();
+                            // A refused or failed create charges nothing and shows its pane again.
+                            if (this.self.NeedToSubtractCost)
+                            {
+                                this.self.NeedToSubtractCost = false;
+                                this.self.CrewOutMenu.SetActive(true);
+                            }
                             this.YieldDefault(1);
                             break;
                         }

@@ -74,8 +74,8 @@ public partial class Game : MonoBehaviour
 
 	/// <summary>
 	/// Builds the crew screens' rows from their templates (each template is row 0, the others are
-	/// its copies under the same parent), the icon list with its chooser, and hooks the join, kick
-	/// and icon buttons.
+	/// its copies under the same parent; the join rows hidden until crews are listed), the icon
+	/// list with its chooser, and hooks the join, kick and icon buttons.
 	/// </summary>
 	public virtual void CrewStart()
 	{
@@ -91,6 +91,7 @@ public partial class Game : MonoBehaviour
 		JoinCrewIcons = new Image[rows.Length];
 		for (int i = 0; i < rows.Length; i++)
 		{
+			rows[i].SetActive(false);
 			JoinCrewIcons[i] = (Image)rows[i].transform.Find("CrewJoinIcon").GetComponent(typeof(Image));
 			Menus.AddButtonListener((Button)rows[i].GetComponent(typeof(Button)), index => StartCoroutine_Auto(JoinCrew(index)), i);
 		}

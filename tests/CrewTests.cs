@@ -51,13 +51,14 @@ public class CrewTests : Launches
         Server = new CrewServer(ServerPort());
         Device("device-a", "Ann Lee");
         ClosePopups();
+        // No crew is listed yet, so no join row shows.
+        Assert.False(S.Press("CrewJoinRow0"));
         Assert.True(S.Press("CrewOutTab1"));
         Assert.False(G.CrewCreateButton.interactable);
         S.Type("CrewCreateTag", "RT");
         Assert.False(G.CrewCreateButton.interactable);
         Assert.Equal("3 TO 20 LETTERS OR DIGITS", Text("CrewCreateNameError"));
-        S.Type("CrewCreateName", "Red Team");
-        Assert.True(S.Press("CrewCreateButton"));
+        Create("Red Team");
         Assert.Equal("Red Team", Saver.Get("CrewName"));
         Assert.Equal(250, Saver.GetInt("Currency"));
         Assert.Equal("RED TEAM", Text("CrewMineName"));
@@ -67,6 +68,11 @@ public class CrewTests : Launches
 
         Device("device-b", "Bob Ray");
         Assert.Equal("RED TEAM", Text("CrewJoinTop"));
+        // The name is taken: the create pane shows again and nothing is charged, then or on joining.
+        Assert.True(S.Press("CrewOutTab1"));
+        Create("Red Team");
+        Assert.True(G.CrewCreateMenu.activeInHierarchy);
+        Assert.True(S.Press("CrewOutTab0"));
         S.Type("CrewJoinSearchInput", code.ToLower());
         Assert.True(S.Press("CrewJoinSearchButton"));
         Assert.True(S.Press("CrewJoinRow0"));
@@ -75,6 +81,13 @@ public class CrewTests : Launches
         Assert.Equal("2/20", Text("CrewMineMembersValue"));
         Assert.Equal(500, Saver.GetInt("Currency"));
         return code;
+    }
+
+    void Create(string Name)
+    {
+        S.Type("CrewCreateTag", "RT");
+        S.Type("CrewCreateName", Name);
+        Assert.True(S.Press("CrewCreateButton"));
     }
 
     [Fact]
@@ -132,6 +145,14 @@ public class CrewTests : Launches
         // The challenge finds him as well, once its counter comes round.
         S.Wait(46f);
         Assert.StartsWith("1`Bob%20Ray```0", Saver.Get("NextRaidData"));
+
+        // Leaving takes the week's medals away from Red Team, and none come to her next crew.
+        Assert.True(S.Press("CrewMineLeave"));
+        S.Wait(0.5f);
+        Assert.Equal(0, Saver.GetInt("WeeklyRewards"));
+        Assert.True(S.Press("CrewOutTab1"));
+        Create("Blue Crew");
+        Assert.Equal("0", Text("CrewMineWeekly"));
         NoExceptions();
     }
 

@@ -77,6 +77,7 @@ public class PracticeTests : Launches
     [Fact]
     public void AChampionshipWinRetiresTheOldPlayersAndStartsANewYear()
     {
+        using CrewServer server = new CrewServer(ServerPort());
         NewPlayer("Ann Lee");
         Relaunch(new Dictionary<string, string> { { "SeasonWeek", "20" }, { "SeasonPractice", "6" }, { "ProgressRemaining", "1e0" },
             { "kicker", Player(300, 22, 60) }, { "quarterback", Player(5, 40, 60) } });
@@ -96,6 +97,9 @@ public class PracticeTests : Launches
         S.Wait(2f);
         Assert.Equal(1, Saver.GetInt("SeasonYear"));
         Assert.Equal(1, Saver.GetInt("SeasonWeek"));
+        // The server took the title at once from a device that held no secret yet: one trophy.
+        S.Wait(61f);
+        Assert.Equal(1, Saver.GetInt("CareerRewards"));
         NoExceptions();
     }
 

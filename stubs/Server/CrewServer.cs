@@ -140,6 +140,13 @@ public class CrewServer : IDisposable
         return p;
     }
 
+    // The secret for a reply, which the device keeps from then on.
+    static string Handed(Player p)
+    {
+        p.SecretHanded = true;
+        return p.Secret;
+    }
+
     static Player Need(Player p) => p ?? throw new ArgumentException("missing DeviceID");
 
     static int Int(NameValueCollection f, string key) =>
@@ -163,6 +170,7 @@ public class CrewServer : IDisposable
         Crew c = CrewOf(p);
         p.CrewId = 0;
         if (c == null) return;
+        p.Weekly = 0;
         c.Members.Remove(p);
         if (c.Members.Count == 0) crews.Remove(c.Id);
         else if (c.Admin == p) c.Admin = c.Members[0];
@@ -173,13 +181,13 @@ public class CrewServer : IDisposable
         List<ChatMessage> newer = c.Messages.Where(m => m.Id > lastMid).ToList();
         if (newer.Count > 50) newer = newer.GetRange(newer.Count - 50, 50);
         int lastId = newer.Count > 0 ? newer[newer.Count - 1].Id : lastMid;
-        return "1:" + lastId + ":" + Layout.Messages(newer) + ":" + me.Secret;
+        return "1:" + lastId + ":" + Layout.Messages(newer) + ":" + Handed(me);
     }
 
     string CrewCheck(NameValueCollection f, Player me)
     {
         Crew c = CrewOf(Need(me));
-        return c == null ? "-1:" + me.Secret : "1:" + Layout.Crew(c, me, true) + ":" + me.Secret;
+        return c == null ? "-1:" + Handed(me) : "1:" + Layout.Crew(c, me, true) + ":" + Handed(me);
     }
 
     string CrewUnfilled(NameValueCollection f, Player me) =>
@@ -251,7 +259,7 @@ public class CrewServer : IDisposable
     {
         Need(me);
         Crew c = FindCrew(f);
-        if (c == null || !c.Members.Contains(me)) return "-1:" + me.Secret;
+        if (c == null || !c.Members.Contains(me)) return "-1:" + Handed(me);
         return MessagesReply(c, Int(f, "LastMID"), me);
     }
 
@@ -259,7 +267,7 @@ public class CrewServer : IDisposable
     {
         Need(me);
         Crew c = FindCrew(f);
-        if (c == null || !c.Members.Contains(me)) return "-1:" + me.Secret;
+        if (c == null || !c.Members.Contains(me)) return "-1:" + Handed(me);
         c.Messages.Add(new ChatMessage { Id = nextMessageId++, Name = me.Name, Text = f["Message"] ?? "" });
         return MessagesReply(c, Int(f, "LastMID"), me);
     }
@@ -280,10 +288,11 @@ public class CrewServer : IDisposable
 
     string CrewAdvance(NameValueCollection f, Player me)
     {
-        if (f["Secret"] != Need(me).Secret) return "-1:" + me.Secret;
+        // A device that was never handed its secret has none to send, and is not refused.
+        if (Need(me).SecretHanded && f["Secret"] != me.Secret) return "-1:" + Handed(me);
         me.Weekly += Int(f, "Progress");
         me.Career += Int(f, "Progress2");
-        return "1:" + me.Secret;
+        return "1:" + Handed(me);
     }
 
     string CrewMottoP(NameValueCollection f, Player me)

@@ -13,6 +13,7 @@ namespace ServerStandIn
         public int Career;
         public int CrewId;
         public string Secret;
+        public bool SecretHanded;
     }
 
     internal class ChatMessage
