@@ -31,7 +31,7 @@ public static class Scene
     {
         { "BallTextures", 12 }, { "QualityObjects", 2 }, { "BossSongs", 3 }, { "CountdownNumbers", 3 },
         { "CrewBoardsWeeklyPrizeAmounts", 4 }, { "CrewOutTabs", 2 }, { "CrewInTabs", 3 },
-        { "NotificationBadges", 5 }, { "ScorePracticeBoxes", 8 }, { "StoreIAPNotifications", 5 },
+        { "ScorePracticeBoxes", 8 }, { "StoreIAPNotifications", 5 },
         { "StoreIAPTitles", 5 }, { "StoreIAPCosts", 5 }, { "StoreIAPDescriptions", 5 },
         { "SkillRows", 8 }, { "SkillSprites", 8 }, { "SkillImages", 8 }, { "SkillOutlines", 8 },
         { "SkillRowSolids", 8 }, { "SkillRowFills", 8 }, { "SkillRowTimers", 8 }, { "SkillRowTitles", 8 },
@@ -322,8 +322,11 @@ public static class Scene
         Wire(game.ResumeExit, game.ResumeMenu);
         Wire(game.GameOverExitButton, game.GameOverMenu);
         Wire(game.ChampionMenu.transform.Find("ChampionExit").GetComponent<Button>(), game.ChampionMenu);
-        foreach (GameObject badge in new[] { game.NotificationDefense, game.NotificationSkills, game.NotificationStore,
-            game.NotificationStadium, game.NotificationAchievements, game.NotificationProfile, game.CrewLoadingWheel, game.CrewRow, game.OppTee })
+        // The badges that StartGenerator pulses are the Images on the real badge objects.
+        GameObject[] badges = { game.NotificationDefense, game.NotificationSkills, game.NotificationStore,
+            game.NotificationStadium, game.NotificationAchievements, game.NotificationProfile };
+        game.NotificationBadges = Array.ConvertAll(badges, badge => badge.AddComponent<Image>());
+        foreach (GameObject badge in new List<GameObject>(badges) { game.CrewLoadingWheel, game.CrewRow, game.OppTee })
             badge.SetActive(false);
     }
 

@@ -532,9 +532,9 @@ public partial class Game : MonoBehaviour
             StartCoroutine(NewSession(false));
         PaneSelect("Offense");
         PlayerMenu.SetActive(false);
+        StartCoroutine(new StartGenerator(this).GetEnumerator());
         StartCoroutine(Tick());
         StartCoroutine(QuarterTick());
-        StartCoroutine(new StartGenerator(this).GetEnumerator());
         StartCoroutine(SpawnBall(true));
         // The random wobble seed is between 0 and 999 on each axis.
         Wobble = new Vector2(UnityEngine.Random.Range(0, 1000), UnityEngine.Random.Range(0, 1000));

@@ -42,7 +42,11 @@ public class StoreTests : Launches
     [Fact]
     public void TheStoreVideoShowsAfterAWhileAndPays()
     {
-        Week6(0);
+        Week6(0, "TimeSinceSale", "7201");
+        // The sale due at launch lights the store's badge, which pulses.
+        UnityEngine.Vector3 scale = G.NotificationStore.transform.localScale;
+        S.Wait(0.1f);
+        Assert.NotEqual(scale, G.NotificationStore.transform.localScale);
         Assert.False(G.StoreVideoRow.activeSelf);
         S.Wait(481f);
         ClosePopups();
