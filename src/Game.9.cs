@@ -252,6 +252,7 @@ public partial class Game : MonoBehaviour
 						}
 						if (Progress)
 						{
+							self.Tutorial(2);
 							for (i = 0; i < 8; i++)
 							{
 								self.StartCoroutine_Auto(self.DropCash(self.PickupsIndex));

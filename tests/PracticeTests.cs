@@ -49,6 +49,10 @@ public class PracticeTests : Launches
             S.Tap();
         Assert.Equal(2, Saver.GetInt("SeasonPractice"));
         S.Wait(3f);
+        // The first kick's tip, then the day's payout tip.
+        Assert.True(S.Press("PopupClose"));
+        S.Wait(2.1f);
+        Assert.Equal("You earn a big payout after each successful day of Training. Use this cash to level up your kicker.", Text("PopupText"));
         Assert.Equal("TRAINING 2/6", Text("ScorePracticeSession"));
         // The day's eight cash drops have landed and counted.
         Assert.True(Saver.GetSuper("Cash") > 0f);
