@@ -50,9 +50,16 @@ public class Session
             Console.WriteLine("Nothing active to use: " + Name);
     }
 
+    /// <summary>
+    /// Runs Seconds of game time; while paused, Seconds of real time pass with no frames, as for a
+    /// phone lying in the background.
+    /// </summary>
     public void Wait(float Seconds)
     {
-        Engine.Run(Seconds, Step);
+        if (Engine.Paused)
+            System.Threading.Thread.Sleep(TimeSpan.FromSeconds(Seconds));
+        else
+            Engine.Run(Seconds, Step);
     }
 
     /// <summary>

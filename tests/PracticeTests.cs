@@ -155,6 +155,10 @@ public class PracticeTests : Launches
         NewPlayer("Ann Lee");
         PlayerPrefs.SetString("PrizeTime", DateTime.Now.AddSeconds(-900).ToString());
         S.Execute("pause");
+        // In the background no frame runs, so the periodic save does not stamp the time again.
+        float time = Time.time;
+        S.Execute("wait 0.5");
+        Assert.Equal(time, Time.time);
         S.Execute("resume");
         S.Wait(0.1f);
         Assert.True(G.ResumeMenu.activeSelf);

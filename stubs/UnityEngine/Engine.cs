@@ -17,6 +17,11 @@ namespace UnityEngine
 
         public static List<Exception> Exceptions { get; } = new List<Exception>();
 
+        /// <summary>
+        /// The app is in the background: no frame, Update or coroutine runs.
+        /// </summary>
+        public static bool Paused { get; private set; }
+
         public static void Reset()
         {
             objects.Clear();
@@ -25,6 +30,7 @@ namespace UnityEngine
             Input.Clear();
             frame = 0;
             time = 0;
+            Paused = false;
             Time.deltaTime = 0f;
             Exceptions.Clear();
             PlayerPrefs.Unload();
@@ -32,6 +38,10 @@ namespace UnityEngine
 
         public static void Frame(float deltaTime)
         {
+            if (Paused)
+            {
+                return;
+            }
             frame++;
             time += deltaTime;
             Time.deltaTime = deltaTime;
@@ -82,6 +92,7 @@ namespace UnityEngine
 
         public static void ApplicationPause(bool paused)
         {
+            Paused = paused;
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {
                 MethodInfo method = FindMethod(behaviour.GetType(), "OnApplicationPause", 1);
