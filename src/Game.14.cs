@@ -251,8 +251,8 @@ public partial class Game : MonoBehaviour
 
 	bool SkillCooling(int Index)
 	{
-		double since = SkillSecondsSinceUse(Index);
-		return since >= 0 && since < SkillCooldowns[Index];
+		// A use date in the future (a clock set back) counts as cooling.
+		return SkillSecondsSinceUse(Index) < SkillCooldowns[Index];
 	}
 
 	/// <summary>
@@ -265,7 +265,7 @@ public partial class Game : MonoBehaviour
 		{
 			double since = SkillSecondsSinceUse(i);
 			SkillActive[i] = since >= 0 && since < SkillDurations[i];
-			bool cooling = since >= 0 && since < SkillCooldowns[i];
+			bool cooling = since < SkillCooldowns[i];
 			bool unlocked = SkillUnlocked(i);
 			SkillRowTimers[i].text = SkillActive[i] ? SecondsToUnit((int)Math.Ceiling(SkillDurations[i] - since), false) : string.Empty;
 			SkillRowTimeCanvases[i].alpha = SkillActive[i] ? 1f : 0f;

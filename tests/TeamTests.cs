@@ -105,6 +105,9 @@ public class TeamTests : Launches
             Assert.False(Game.SkillActive[0]);
             Assert.False(G.SkillRows[0].interactable);
             Assert.Equal(1, G.SkillCooldownActive());
+            // Launched again at once, on a clock behind the game's: the play is still cooling.
+            Relaunch(new Dictionary<string, string>());
+            Assert.Equal(1, G.SkillCooldownActive());
             Assert.True(S.Press("MainButtonsStore"));
             Assert.True(S.Press("StoreRefresh"));
             Assert.Equal(90, Saver.GetInt("Currency"));
