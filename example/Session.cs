@@ -52,14 +52,13 @@ public class Session
 
     /// <summary>
     /// Runs Seconds of game time; while paused, Seconds of real time pass with no frames, as for a
-    /// phone lying in the background.
+    /// phone lying in the background, and count in realtimeSinceStartup only.
     /// </summary>
     public void Wait(float Seconds)
     {
         if (Engine.Paused)
             System.Threading.Thread.Sleep(TimeSpan.FromSeconds(Seconds));
-        else
-            Engine.Run(Seconds, Step);
+        Engine.Run(Seconds, Step);
     }
 
     /// <summary>

@@ -105,6 +105,14 @@ public class TeamTests : Launches
             Assert.False(Game.SkillActive[0]);
             Assert.False(G.SkillRows[0].interactable);
             Assert.Equal(1, G.SkillCooldownActive());
+            // The play's clock runs on in the background: 2 s away leave 2 s less of its 600 s to cool.
+            G.CheckSkills();
+            float fill = G.SkillRowFills[0].fillAmount;
+            S.Execute("pause");
+            S.Execute("wait 2");
+            S.Execute("resume");
+            G.CheckSkills();
+            Assert.True((fill - G.SkillRowFills[0].fillAmount) * 600 >= 2);
             // Launched again at once, on a clock behind the game's: the play is still cooling.
             Relaunch(new Dictionary<string, string>());
             Assert.Equal(1, G.SkillCooldownActive());

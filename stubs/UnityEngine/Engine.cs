@@ -13,6 +13,8 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static int frame;
         internal static double time;
+        /// <summary>Seconds let pass while paused: they count in real time only.</summary>
+        internal static double background;
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         public static List<Exception> Exceptions { get; } = new List<Exception>();
@@ -30,6 +32,7 @@ namespace UnityEngine
             Input.Clear();
             frame = 0;
             time = 0;
+            background = 0;
             Paused = false;
             Time.deltaTime = 0f;
             Exceptions.Clear();
@@ -68,6 +71,10 @@ namespace UnityEngine
 
         public static void Run(float seconds, float step)
         {
+            if (Paused)
+            {
+                background += seconds;
+            }
             int frames = (int)Math.Ceiling(seconds / step - 1e-4);
             for (int i = 0; i < frames; i++)
             {

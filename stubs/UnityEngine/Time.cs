@@ -11,11 +11,11 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
 
         /// <summary>
-        /// Seconds since the start; the frames are the stand-in's only clock, so it equals time.
+        /// Seconds since the start: the frames' time, plus the seconds let pass while paused.
         /// </summary>
         public static float realtimeSinceStartup
         {
-            get { return (float)Engine.time; }
+            get { return (float)(Engine.time + Engine.background); }
         }
     }
 }
