@@ -577,7 +577,7 @@ public partial class Game : MonoBehaviour
 							Saver.Save();
 							game.StartCoroutine_Auto(game.CrewUnfilled());
 						}
-						else if ( subCrewData[0] == "1" && game.ParseYourCrew(subCrewData[1]) )
+						else if ( subCrewData[0] == "1" && subCrewData.Length > 2 && game.ParseYourCrew(subCrewData[1]) )
 						{
 							Saver.Set("Secret", subCrewData[2]);
 							game.InCrew();

@@ -556,6 +556,7 @@ public partial class Game : MonoBehaviour
                             }
                             else
                                 Game.Menu.Popup(Loc.L("Error") + " 487");
+                            this.self.StartCoroutine("ChatRefresh");
                             break;
                         }
                 }
@@ -713,6 +714,7 @@ public partial class Game : MonoBehaviour
                             this.self.CrewChatMenu.SetActive(true);
                             this.self.CrewInMenu.SetActive(true);
                             this.self.CrewLoadingWheel.SetActive(false);
+                            this.self.StartCoroutine("ChatRefresh");
                             this.YieldDefault(1);
                             break;
                         }
@@ -818,7 +820,7 @@ public partial class Game : MonoBehaviour
                                     this.i = 0;
                                     while (this.i < this.self.ParsedUnfilledCrew.Count)
                                     {
-                                        if (this.i == 0)
+                                        if (this.i == 0 && this.self.ParsedUnfilledCrew.Count > 1)
                                             this.crews.Add(this.self.ParsedUnfilledCrew[1]);
                                         else if (this.i == 1)
                                             this.crews.Add(this.self.ParsedUnfilledCrew[0]);

@@ -82,15 +82,17 @@ public partial class Game : MonoBehaviour
 		PostData.AddField("CrewMotto", MyCrew);
 		PostData.AddField("scra", MyCode);
 
-		YourCrew.IsPrivate = CrewMottoPrivacy.isOn;
-
 		WWW www = new WWW("http://gameserver.example/System/FootballClicker/CrewMottoP.php", PostData);
 		yield return www;
 
         print(www.text);
 		CrewMottoMenu.SetActive(false);
-		// This runs even if the request failed, and it stores the unescaped text.
-		YourCrew.Motto = CrewMottoSubmitBox.text;
+		// Only a change the server took is kept; the unescaped text is stored.
+		if (string.IsNullOrEmpty(www.error) && www.text == "1")
+		{
+			YourCrew.IsPrivate = CrewMottoPrivacy.isOn;
+			YourCrew.Motto = CrewMottoSubmitBox.text;
+		}
 		CrewMineShowMotto();
 		yield return null;
 	}

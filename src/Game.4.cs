@@ -181,7 +181,7 @@ public partial class Game : MonoBehaviour
 			// num2 is the ball index, e.g. with 5 stadium upgrades, row 7 is ball 2.
 			int num2 = num - NumberOfStadiumUpgrades;
 			// A ball that is already owned is equipped again without being charged a second time.
-			if (!Saver.GetBoolean("BallOwned" + num2.ToString()) && num != 0)
+			if (!Saver.GetBoolean("BallOwned" + num2.ToString()) && num2 != 0)
 			{
 				Saver.Set("BallOwned" + num2.ToString(), true);
 				AddCurrency(-BallCost(num2));
@@ -409,6 +409,9 @@ public partial class Game : MonoBehaviour
 			{
 				Menu.Popup("View and upgrade a player's stats by tapping on their position box.", 2f);
 				StopCoroutine("FlashButton");
+				Color imageColor2 = Rows["quarterback"].PurchaseButton.image.color;
+				imageColor2.a = 1f;
+				Rows["quarterback"].PurchaseButton.image.color = imageColor2;
 				StartCoroutine("FlashButton", Rows["quarterback"].RowButton);
 				PlayerStatsTutorialPrompt = true;
 			}

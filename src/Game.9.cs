@@ -384,7 +384,7 @@ public partial class Game : MonoBehaviour
 					self.ScorePracticeBoxCanvases[oldPractice - 0].alpha = 1f;
 					if (oldPractice + 2 < self.ScorePracticeBoxes.Length)
 					{
-						self.ScorePracticeBoxCanvases[oldPractice + 2].alpha = 0.6f;
+						self.ScorePracticeBoxCanvases[oldPractice + 2].alpha = 0.5f;
 					}
 					if (Progress)
 					{

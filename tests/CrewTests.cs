@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -90,6 +91,18 @@ public class CrewTests : Launches
         Assert.True(S.Press("CrewCreateButton"));
     }
 
+    /// <summary>
+    /// Bob says Message in his crew's chat from his own device, while the game runs on Ann's.
+    /// </summary>
+    static void BobSays(string Message)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("DeviceID", "device-b");
+        form.AddField("CrewID", Saver.GetInt("CrewID").ToString());
+        form.AddField("Message", Message);
+        Assert.Null(new WWW("http://crews.example/System/FootballClicker/SendMessage.php", form).error);
+    }
+
     [Fact]
     public void ACrewIsCreatedJoinedByCodeAndTheyChat()
     {
@@ -102,13 +115,21 @@ public class CrewTests : Launches
         Device("device-a", null);
         Assert.True(S.Press("CrewInTab2"));
         Assert.Equal("BOB RAY: hello: Ann", Text("CrewChatMessageObject(Clone)"));
+        // The open chat fetches what others say every 20 s, after a fetch and after a send alike.
+        BobSays("still here");
+        S.Wait(21f);
+        Assert.Equal(2, S.Show("CrewChatMessageObject").Count);
         S.Type("CrewChatInput", "hi Bob");
         Assert.True(S.Press("CrewChatSend"));
+        BobSays("bye");
+        S.Wait(21f);
+        Assert.Equal(4, S.Show("CrewChatMessageObject").Count);
 
         Device("device-b", null);
         Assert.True(S.Press("CrewInTab2"));
         List<string> lines = S.Show("CrewChatMessageObject");
-        Assert.Equal(new[] { "CrewChatMessageObject(Clone): BOB RAY: hello: Ann", "CrewChatMessageObject(Clone): ANN LEE: hi Bob" }, lines);
+        Assert.Equal(new[] { "CrewChatMessageObject(Clone): BOB RAY: hello: Ann", "CrewChatMessageObject(Clone): BOB RAY: still here",
+            "CrewChatMessageObject(Clone): ANN LEE: hi Bob", "CrewChatMessageObject(Clone): BOB RAY: bye" }, lines);
         NoExceptions();
     }
 
