@@ -544,6 +544,7 @@ public partial class Game : MonoBehaviour
                                     this.self.CrewShowMessages(this.parts[2]);
                                     Saver.Set("Secret", this.parts[3]);
                                     Saver.Save();
+                                    this.self.StartCoroutine("ChatRefresh");
                                 }
                                 else if (this.parts.Length == 2 && this.parts[0] == "-1")
                                 {
@@ -556,7 +557,6 @@ public partial class Game : MonoBehaviour
                             }
                             else
                                 Game.Menu.Popup(Loc.L("Error") + " 487");
-                            this.self.StartCoroutine("ChatRefresh");
                             break;
                         }
                 }
@@ -699,6 +699,7 @@ public partial class Game : MonoBehaviour
                                     this.self.CrewChatInput.text = string.Empty;
                                     Saver.Set("Secret", this.parts[3]);
                                     Saver.Save();
+                                    this.self.StartCoroutine("ChatRefresh");
                                 }
                                 else if (this.parts.Length == 2 && this.parts[0] == "-1")
                                 {
@@ -714,7 +715,6 @@ public partial class Game : MonoBehaviour
                             this.self.CrewChatMenu.SetActive(true);
                             this.self.CrewInMenu.SetActive(true);
                             this.self.CrewLoadingWheel.SetActive(false);
-                            this.self.StartCoroutine("ChatRefresh");
                             this.YieldDefault(1);
                             break;
                         }
