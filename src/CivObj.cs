@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class CivObj
@@ -168,19 +166,19 @@ public class CivObj
         this.effectEfficiency = EffectEfficiencyValue;
         this.baseEfficiency = BaseEfficiencyValue;
         this.negativeEfficiency = NegativeEfficiencyValue;
-        if (RuntimeServices.EqualityOperator(Type, "Resource"))
+        if (Type == "Resource")
         {
             this.type = "resource";
         }
         else
         {
-            if (RuntimeServices.EqualityOperator(Type, "Stat"))
+            if (Type == "Stat")
             {
                 this.type = "stat";
             }
             else
             {
-                if (RuntimeServices.EqualityOperator(Type, "Offense"))
+                if (Type == "Offense")
                 {
                     this.type = "offense";
                     this.suffix = Loc.L("PPS");
@@ -192,7 +190,7 @@ public class CivObj
                 }
                 else
                 {
-                    if (RuntimeServices.EqualityOperator(Type, "Defense"))
+                    if (Type == "Defense")
                     {
                         this.type = "defense";
                         this.suffix = Loc.L("OPPS");
@@ -247,7 +245,7 @@ public class CivObj
     internal Super CostFormula()
     {
         float num = 1 + positionIndex * 1.13f;
-        if (RuntimeServices.EqualityOperator(this.id, "kicker"))
+        if (this.id == "kicker")
         {
             if (this.owned == 1)
             {
@@ -304,11 +302,11 @@ public class CivObj
         float num2 = 1;
         // Skill slots 3 and 4 raise output by their amount in percent, and slot 5 lowers it for
         // the other team; for example 10 in slot 4 multiplies by 1.1.
-        if (RuntimeServices.EqualityOperator(this.id, "quarterback") && Game.SkillActive[3])
+        if (this.id == "quarterback" && Game.SkillActive[3])
         {
             num2 *= (1 + Game.SkillAmounts[3] * 0.01f);
         }
-        if (RuntimeServices.EqualityOperator(this.type, "offense") && !(RuntimeServices.EqualityOperator(this.id, "kicker")) && Game.SkillActive[4])
+        if (this.type == "offense" && this.id != "kicker" && Game.SkillActive[4])
         {
             num2 *= (1 + Game.SkillAmounts[4] * 0.01f);
         }
@@ -317,10 +315,10 @@ public class CivObj
             num2 *= (1 - Game.SkillAmounts[5] * 0.01f);
         }
         // Each superstar on the same side adds TuneSuperstarBonus percent.
-        num2 *= 1 + Menus.Tune("TuneSuperstarBonus") * 0.01f * Game.NumberOfSuperstars(RuntimeServices.EqualityOperator(this.type, "offense"));
+        num2 *= 1 + Menus.Tune("TuneSuperstarBonus") * 0.01f * Game.NumberOfSuperstars(this.type == "offense");
         // The clamp keeps output at least equal to Amount even when growth^Amount is smaller.
         Super super = Super.Clamp(Super.Pow(Menus.Tune("TuneEffectGrowth"), Amount), Amount, float.PositiveInfinity) * num2 * 2f;
-        if (RuntimeServices.EqualityOperator(this.type, "defense"))
+        if (this.type == "defense")
         {
             // Defense value is spread over its covers: with two covers it is scaled by 2 times
             // TuneDefenseScalar, with four by 1 times it. An empty cover list divides by zero.
@@ -328,7 +326,7 @@ public class CivObj
         }
         else
         {
-            if (!(RuntimeServices.EqualityOperator(this.id, "kicker")) && !(RuntimeServices.EqualityOperator(this.id, "ekicker")))
+            if (this.id != "kicker" && this.id != "ekicker")
             {
                 super = super * 4f;
             }
@@ -352,7 +350,7 @@ public class CivObj
 
     internal Super EfficiencyBoostValue()
     {
-        if (RuntimeServices.EqualityOperator(this.type, "defense"))
+        if (this.type == "defense")
         {
             // The gain from buying one more unit; for defense it is multiplied back by the cover
             // count to show the total across all covers.
@@ -403,18 +401,18 @@ public class CivObj
     internal string OffenseEffectText()
     {
         // Text shows points per second, followed by "%" when the value is a percentage.
-        string text = RuntimeServices.op_Addition(Loc.L("PPS"), ": ");
-        text = RuntimeServices.op_Addition(text, effectEfficiency.Invoke().ToString());
+        string text = Loc.L("PPS") + ": ";
+        text = text + effectEfficiency.Invoke().ToString();
         if (this.isPercentage)
         {
-            text = RuntimeServices.op_Addition(text, "%");
+            text = text + "%";
         }
         return text;
     }
 
     internal string DefenseEffectText()
     {
-        string text = RuntimeServices.op_Addition(Loc.L("OPPS"), ": ");
+        string text = Loc.L("OPPS") + ": ";
         string[] array = new string[offensiveCovers.Length];
         int num = 0;
         while (num < array.Length)
@@ -422,7 +420,7 @@ public class CivObj
             string text2 = string.Empty;
             if (num > 0)
             {
-                text = RuntimeServices.op_Addition(text, ", ");
+                text = text + ", ";
             }
             // During a game or once an opponent is found, each cover shows the opponent's output
             // minus this player's, or "-" if unsigned; otherwise it shows this player's value
@@ -431,12 +429,12 @@ public class CivObj
             {
                 if (this.signed)
                 {
-                    text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Game.civData[offensiveCovers[num]].abbreviation, " "), Super.SuperString(Super.Even(Game.civData["e" + offensiveCovers[num]].efficiency.Invoke()))), "<color=#ff5b5f> - "), Super.SuperString(Super.Even(effectEfficiency.Invoke()))), "</color>"));
+                    text = text + Game.civData[offensiveCovers[num]].abbreviation + " " + Super.SuperString(Super.Even(Game.civData["e" + offensiveCovers[num]].efficiency.Invoke())) + "<color=#ff5b5f> - " + Super.SuperString(Super.Even(effectEfficiency.Invoke())) + "</color>";
                     // Increments here because continue skips the increment at the end of the loop.
                     num++;
                     continue;
                 }
-                text = RuntimeServices.op_Addition(text, "-");
+                text = text + "-";
             }
             else
             {
@@ -444,7 +442,7 @@ public class CivObj
                 {
                     text2 = "%";
                 }
-                text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(effectEfficiency.Invoke().ToString(), text2), " "), Game.civData[offensiveCovers[num]].abbreviation));
+                text = text + effectEfficiency.Invoke().ToString() + text2 + " " + Game.civData[offensiveCovers[num]].abbreviation;
             }
             num++;
         }

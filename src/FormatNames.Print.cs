@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 using System.Text.RegularExpressions;
 
 public partial class FormatNames : MonoBehaviour
@@ -24,9 +22,9 @@ public partial class FormatNames : MonoBehaviour
                 // leading or trailing comma.
                 if (text != string.Empty)
                 {
-                    text = RuntimeServices.op_Addition(text, ",");
+                    text = text + ",";
                 }
-                text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition("\"", array[num2]), "\""));
+                text = text + "\"" + array[num2] + "\"";
             }
             num++;
             if (num == 11)
@@ -48,9 +46,9 @@ public partial class FormatNames : MonoBehaviour
             {
                 if (text != string.Empty)
                 {
-                    text = RuntimeServices.op_Addition(text, ",");
+                    text = text + ",";
                 }
-                text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition("\"", array[num2]), "\""));
+                text = text + "\"" + array[num2] + "\"";
             }
             num2++;
         }
@@ -64,9 +62,9 @@ public partial class FormatNames : MonoBehaviour
             {
                 if (text != string.Empty)
                 {
-                    text = RuntimeServices.op_Addition(text, ",");
+                    text = text + ",";
                 }
-                text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition("\"", array[num2]), "\""));
+                text = text + "\"" + array[num2] + "\"";
             }
             num2++;
         }

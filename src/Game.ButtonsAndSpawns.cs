@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Boo.Lang;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 public partial class Game
 {
@@ -69,12 +67,12 @@ public partial class Game
 			}
 			else if( Name == "PlayerButtonsShare" )
 			{
-				Menu.ShareFacebook( RuntimeServices.op_Addition( RuntimeServices.op_Addition( "http://evbebex.example/", App.EvbebexURL ), "/" ) );
+				Menu.ShareFacebook( "http://evbebex.example/" + App.EvbebexURL + "/" );
 				return;
 			}
 			else if( Name == "PlayerButtonsTweet" )
 			{
-				Menu.ShareTwitter( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( "My ", VisiblePlayer.abbreviation ), " in " ), App.Name ), " - " ), VisiblePlayer.nameFirst.ToUpper() ), " " ), VisiblePlayer.nameLast.ToUpper() ), " - " ), ConvertWeight( VisiblePlayer.weight ) ), " - " ), ConvertHeight( VisiblePlayer.height ) ), " - " ), VisiblePlayer.statAverage().ToString( "F1" ) ), " overall. Play now for free! http://evbebex.example/" ), App.EvbebexURL ) );
+				Menu.ShareTwitter( "My " + VisiblePlayer.abbreviation + " in " + App.Name + " - " + VisiblePlayer.nameFirst.ToUpper() + " " + VisiblePlayer.nameLast.ToUpper() + " - " + ConvertWeight( VisiblePlayer.weight ) + " - " + ConvertHeight( VisiblePlayer.height ) + " - " + VisiblePlayer.statAverage().ToString( "F1" ) + " overall. Play now for free! http://evbebex.example/" + App.EvbebexURL );
 				return;
 			}
 		}
@@ -86,7 +84,7 @@ public partial class Game
 		}
 		else if( Name == "ScoreProfile" )
 		{
-			ProfileFriendCode.text = RuntimeServices.op_Addition( RuntimeServices.op_Addition( Loc.L( "MY FRIEND CODE" ).ToUpper(), ": " ), Saver.Get( "code" ) );
+			ProfileFriendCode.text = Loc.L( "MY FRIEND CODE" ).ToUpper() + ": " + Saver.Get( "code" );
 			ProfileMenu.SetActive( true );
 			return;
 		}
@@ -146,22 +144,22 @@ public partial class Game
 				}
 				else if( Name == "CrewMineInviteEmail" )
 				{
-					string _Subject = RuntimeServices.op_Addition( "Join my team in ", App.Name );
-					string _Body = RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( "Join my team in ", App.Name ), " with invite code " ), Saver.Get( "CrewInviteCode" ) ), ". It's free!\n" );
-					_Body = RuntimeServices.op_Addition( _Body, Menus.GenerateAllLinks() );
+					string _Subject = "Join my team in " + App.Name;
+					string _Body = "Join my team in " + App.Name + " with invite code " + Saver.Get( "CrewInviteCode" ) + ". It's free!\n";
+					_Body = _Body + Menus.GenerateAllLinks();
 					Menus.SendEmail( _Subject, _Body );
 				}
 				else if( Name == "CrewMineInviteText" )
 				{
-					Menus.SendText( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( "Join my team in ", App.Name ), " with invite code " ), Saver.Get( "CrewInviteCode" ) ), ". It's free! http://evbebex.example/" ), App.EvbebexURL ), "/" ) );
+					Menus.SendText( "Join my team in " + App.Name + " with invite code " + Saver.Get( "CrewInviteCode" ) + ". It's free! http://evbebex.example/" + App.EvbebexURL + "/" );
 				}
 				else if( Name == "CrewMineInviteTweet" )
 				{
-					Menu.ShareTwitter( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( "Join my team in ", App.Name ), " with invite code " ), Saver.Get( "CrewInviteCode" ) ), ". It's free! http://evbebex.example/" ), App.EvbebexURL ), "/" ) );
+					Menu.ShareTwitter( "Join my team in " + App.Name + " with invite code " + Saver.Get( "CrewInviteCode" ) + ". It's free! http://evbebex.example/" + App.EvbebexURL + "/" );
 				}
 				else if( Name == "CrewMineInviteShare" )
 				{
-					Menu.ShareFacebook( RuntimeServices.op_Addition( RuntimeServices.op_Addition( "http://evbebex.example/", App.EvbebexURL ), "/" ) );
+					Menu.ShareFacebook( "http://evbebex.example/" + App.EvbebexURL + "/" );
 				}
 			}
 			else if( Name == "CrewChatSend" )
@@ -259,7 +257,7 @@ public partial class Game
 			{
 				// The product id is "diamonds" followed by the rest of the button name after the
 				// menu prefix.
-				Menu.Purchase( RuntimeServices.op_Addition( "diamonds", Menu.Trim() ) );
+				Menu.Purchase( "diamonds" + Menu.Trim() );
 			}
 		}
 		else if( Name == "BankBack" )
@@ -350,7 +348,7 @@ public partial class Game
 			}
 			else if( Name == "ProfileHelp" )
 			{
-				Application.OpenURL( RuntimeServices.op_Addition( RuntimeServices.op_Addition( "http://evbebex.example/", App.EvbebexURL ), "/support/" ) );
+				Application.OpenURL( "http://evbebex.example/" + App.EvbebexURL + "/support/" );
 			}
 			else if( Name == "ProfileMoreFootballShowdown2015" )
 			{
@@ -401,7 +399,7 @@ public partial class Game
 	
 	internal string KickerTapPointsText()
 	{
-		return RuntimeServices.op_Addition( RuntimeServices.op_Addition( Loc.L( "Tap Points" ).ToUpper(), ": " ), civData[ "kicker" ].effectEfficiency().ToString() );
+		return Loc.L( "Tap Points" ).ToUpper() + ": " + civData[ "kicker" ].effectEfficiency().ToString();
 	}
 	
 	[Serializable]
@@ -591,7 +589,7 @@ public partial class Game
 					// 1.1 × 300 × 0.2 = 66.
 					Cash = Super.Pow( Menus.Tune( "TuneCostGrowth" ), Self.TotalPractice() + 1 ) * (float)Mathf.Clamp( Te, 0, 600 ) * 0.2f * Menus.Tune( "TuneResumeCashScalar" );
 					Self.ResumeMenu.SetActive( true );
-					Self.ResumeCashValue.text = RuntimeServices.op_Addition( "+", Cash.ToString() );
+					Self.ResumeCashValue.text = "+" + Cash.ToString();
 					if( Settings.Language != "English" )
 					{
 						Self.ResumeExplanation.SetActive( false );
