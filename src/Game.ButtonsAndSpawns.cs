@@ -46,14 +46,12 @@ public partial class Game
 				// Restores full alpha on the flashed purchase button and the back button, since
 				// stopping the flash can leave them part-transparent.
 				StopCoroutine( "FlashButton" );
-				Color _TempColor0 = Rows[ "quarterback" ].PurchaseButton.image.color;
-				float _TempFloat0;
-				_TempColor0.a = _TempFloat0 = 1f;
-				Rows[ "quarterback" ].PurchaseButton.image.color = _TempColor0;
-				Color _TempColor1 = PlayerBack.image.color;
-				int _TempInt0;
-				_TempColor1.a = _TempInt0 = 1;
-				PlayerBack.image.color = _TempColor1;
+				Color purchaseColor = Rows[ "quarterback" ].PurchaseButton.image.color;
+				purchaseColor.a = 1f;
+				Rows[ "quarterback" ].PurchaseButton.image.color = purchaseColor;
+				Color backColor = PlayerBack.image.color;
+				backColor.a = 1;
+				PlayerBack.image.color = backColor;
 				PlayerMenu.SetActive( false );
 				return;
 			}
@@ -144,10 +142,10 @@ public partial class Game
 				}
 				else if( Name == "CrewMineInviteEmail" )
 				{
-					string _Subject = "Join my team in " + App.Name;
-					string _Body = "Join my team in " + App.Name + " with invite code " + Saver.Get( "CrewInviteCode" ) + ". It's free!\n";
-					_Body = _Body + Menus.GenerateAllLinks();
-					Menus.SendEmail( _Subject, _Body );
+					string subject = "Join my team in " + App.Name;
+					string body = "Join my team in " + App.Name + " with invite code " + Saver.Get( "CrewInviteCode" ) + ". It's free!\n";
+					body = body + Menus.GenerateAllLinks();
+					Menus.SendEmail( subject, body );
 				}
 				else if( Name == "CrewMineInviteText" )
 				{
@@ -227,12 +225,11 @@ public partial class Game
 			else if( Name == "StoreRefresh" )
 			{
 				AddCurrency( (int)-StoreRefreshCostDiamonds() );
-				for( int _TempInt1 = 0; _TempInt1 < SkillSprites.Length; _TempInt1++ )
+				for( int skill = 0; skill < SkillSprites.Length; skill++ )
 				{
-					int I = _TempInt1;
 					// An old use date marks every skill as usable again after a paid refresh.
 					// Saving right away persists the reset.
-					SetSkillUseDate( I, "01/01/2011 01:01:01" );
+					SetSkillUseDate( skill, "01/01/2011 01:01:01" );
 				}
 				Saver.Save();
 				UpdatePanes();
@@ -267,18 +264,16 @@ public partial class Game
 			// Bank and store share the same IAP rows. One row per product is moved back to the end
 			// of the store list, undoing ProfileBank. The two loops must move the same count, or
 			// rows are lost or duplicated.
-			for( int _TempInt2 = 0; _TempInt2 < App.IAPProducts.Count; _TempInt2++ )
+			for( int product = 0; product < App.IAPProducts.Count; product++ )
 			{
 				Transform Row = BankRowParent.GetChild( 0 );
 				Row.SetParent( StoreRowParent );
 				Row.transform.localScale = Vector3.one;
-				int _TempInt3;
-				Vector3 _TempVector30 = Row.transform.localPosition;
-				float _TempFloat1;
+				Vector3 localPosition = Row.transform.localPosition;
 				// z is zeroed because reparenting keeps world position, which could push the row
 				// off the canvas plane.
-				_TempVector30.z = _TempFloat1 = _TempInt3 = 0;
-				Row.transform.localPosition = _TempVector30;
+				localPosition.z = 0;
+				Row.transform.localPosition = localPosition;
 				Row.transform.SetSiblingIndex( StoreRowParent.childCount - 1 );
 			}
 		}
@@ -314,18 +309,16 @@ public partial class Game
 			{
 				BankMenu.SetActive( true );
 				ProfileMenu.SetActive( false );
-				for( int _TempInt4 = 0; _TempInt4 < App.IAPProducts.Count; _TempInt4++ )
+				for( int product = 0; product < App.IAPProducts.Count; product++ )
 				{
 					// Takes rows from the end of the store list and inserts each one at the front
 					// of the bank, so their original order is kept.
 					Transform Row = StoreRowParent.GetChild( StoreRowParent.childCount - 1 );
 					Row.SetParent( BankRowParent );
 					Row.transform.localScale = Vector3.one;
-					int _TempInt5;
-					Vector3 _TempVector31 = Row.transform.localPosition;
-					float _TempFloat2;
-					_TempVector31.z = _TempFloat2 = _TempInt5 = 0;
-					Row.transform.localPosition = _TempVector31;
+					Vector3 localPosition = Row.transform.localPosition;
+					localPosition.z = 0;
+					Row.transform.localPosition = localPosition;
 					Row.transform.SetSiblingIndex( 0 );
 				}
 			}
@@ -539,19 +532,19 @@ public partial class Game
 	internal sealed class ResumeCashGenerator : GenericGenerator< WaitForSeconds >
 	{
 		
-		internal int Te;
+		internal int SecondsAway;
 		
 		internal Game Self;
 		
-		public ResumeCashGenerator( int Te, Game self_ )
+		public ResumeCashGenerator( int SecondsAway, Game self_ )
 		{
-			this.Te = Te;
+			this.SecondsAway = SecondsAway;
 			Self = self_;
 		}
 		
 		public override IEnumerator< WaitForSeconds > GetEnumerator()
 		{
-			return new Game.ResumeCashGenerator.Enumerator( Te, Self );
+			return new Game.ResumeCashGenerator.Enumerator( SecondsAway, Self );
 		}
 		
 		[Serializable]
@@ -560,13 +553,13 @@ public partial class Game
 			
 			internal Super Cash;
 			
-			internal int Te;
+			internal int SecondsAway;
 			
 			internal Game Self;
 			
-			public Enumerator( int Te, Game self_ ) : base()
+			public Enumerator( int SecondsAway, Game self_ ) : base()
 			{
-				this.Te = Te;
+				this.SecondsAway = SecondsAway;
 				Self = self_;
 			}
 			
@@ -587,7 +580,7 @@ public partial class Game
 					// The bonus grows with practice and with time away, capped at 600 units. For
 					// example, at a growth of 1.1, no practice and a scalar of 1, 300 units pay
 					// 1.1 × 300 × 0.2 = 66.
-					Cash = Super.Pow( Menus.Tune( "TuneCostGrowth" ), Self.TotalPractice() + 1 ) * (float)Mathf.Clamp( Te, 0, 600 ) * 0.2f * Menus.Tune( "TuneResumeCashScalar" );
+					Cash = Super.Pow( Menus.Tune( "TuneCostGrowth" ), Self.TotalPractice() + 1 ) * Mathf.Clamp( SecondsAway, 0, 600 ) * 0.2f * Menus.Tune( "TuneResumeCashScalar" );
 					Self.ResumeMenu.SetActive( true );
 					Self.ResumeCashValue.text = "+" + Cash.ToString();
 					if( Settings.Language != "English" )

@@ -506,7 +506,7 @@ public partial class Game : MonoBehaviour
                     Tutorial(23);
                 else if (civData["quarterback"].owned > 80 && civData["widecornerback"].owned * 1f / civData["quarterback"].owned < 0.5f)
                     Tutorial(26);
-                Test(false);
+                StartNewSession(false);
             }
             else
             {
@@ -515,12 +515,12 @@ public partial class Game : MonoBehaviour
                 Saver.SetInt("WeatherSeed", Random.Range(0, 200));
                 Saver.Save();
                 SetWeather();
-                Test(true);
+                StartNewSession(true);
             }
         }
         else
         {
-            Test(false);
+            StartNewSession(false);
             StartCoroutine_Auto(Menu.FadeAudio(MusicSource, 0.85f, 0.2f));
             StartCoroutine_Auto(Menu.FadeAudio(BossMusic, 0f, 0.2f));
         }

@@ -739,9 +739,9 @@ public partial class Game : MonoBehaviour
 		return (int)(Mathf.Clamp(TotalWeek() + 1 - num, 1f, float.PositiveInfinity) * OpponentSkew());
 	}
 
-	public virtual void Test(bool Te)
+	public virtual void StartNewSession(bool Progress)
 	{
-		StartCoroutine_Auto(NewSession(Te));
+		StartCoroutine_Auto(NewSession(Progress));
 	}
 
 	public virtual IEnumerator ExecutePointsOpp()

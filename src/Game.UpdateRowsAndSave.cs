@@ -652,17 +652,17 @@ public partial class Game : MonoBehaviour
         // below is still reset.
         if (DateTime.TryParse(PlayerPrefs.GetString("PrizeTime"), out LastTime))
         {
-            int Te = (int)DateTime.Now.Subtract(LastTime).TotalSeconds;
+            int SecondsAway = (int)DateTime.Now.Subtract(LastTime).TotalSeconds;
             // Absences of 120 seconds or less give nothing, and debug builds never give a reward.
-            if (Te > 120 && Debug.isDebugBuild == false)
+            if (SecondsAway > 120 && Debug.isDebugBuild == false)
             {
-                StartCoroutine_Auto(ShowResume(Te));
+                StartCoroutine_Auto(ShowResume(SecondsAway));
             }
         }
         PlayerPrefs.SetString("PrizeTime", DateTime.Now.ToString());
     }
 
-    public virtual IEnumerator ShowResume(int Te)
+    public virtual IEnumerator ShowResume(int SecondsAway)
     {
         // Waits one frame so that the game-state flags are current before the check below.
         yield return null;
@@ -672,7 +672,7 @@ public partial class Game : MonoBehaviour
 
         // Time away counts for at most 600 seconds; for example, 300 seconds gives 300 * 0.2 = 60
         // times the cost-growth power times the tuning scalar.
-        Super Value = Super.Pow(Menus.Tune("TuneCostGrowth"), (TotalPractice() + 1)) * Mathf.Clamp(Te, 0, 600) * 0.2f * Menus.Tune("TuneResumeCashScalar");
+        Super Value = Super.Pow(Menus.Tune("TuneCostGrowth"), (TotalPractice() + 1)) * Mathf.Clamp(SecondsAway, 0, 600) * 0.2f * Menus.Tune("TuneResumeCashScalar");
 
         ResumeMenu.SetActive(true);
         ResumeCashValue.text = ("+" + Value.ToString());
