@@ -25,37 +25,35 @@ public partial class Game : MonoBehaviour
                         }
                     case 2:
                         {
-                            this.temp = new RectTransform[this.game.JoinCrewTops.Length];
-                            this.tempResize = new RectTransform[this.game.JoinCrewTops.Length];
-                            this.tempClickable = new bool[this.game.JoinCrewTops.Length];
-                            for (this.tempCancel = 0; this.tempCancel < this.temp.Length && this.tempCancel < this.game.ListedCrews.Count; this.tempCancel++)
+                            this.tops = new RectTransform[this.game.JoinCrewTops.Length];
+                            this.secondTops = new RectTransform[this.game.JoinCrewTops.Length];
+                            this.scrolls = new bool[this.game.JoinCrewTops.Length];
+                            for (this.row = 0; this.row < this.tops.Length && this.row < this.game.ListedCrews.Count; this.row++)
                             {
-                                this.temp[this.tempCancel] = this.game.JoinCrewTops[this.tempCancel].gameObject.GetComponent<RectTransform>();
-                                this.tempResize[this.tempCancel] = this.game.JoinCrewTops2[this.tempCancel].gameObject.GetComponent<RectTransform>();
+                                this.tops[this.row] = this.game.JoinCrewTops[this.row].gameObject.GetComponent<RectTransform>();
+                                this.secondTops[this.row] = this.game.JoinCrewTops2[this.row].gameObject.GetComponent<RectTransform>();
                                 float rowWidth = this.game.CrewJoinRow.GetComponent<RectTransform>().sizeDelta.x + this.game.CrewJoinPurchaseCenter.sizeDelta.x + this.game.CrewJoinPurchaseCenterMessageMask.sizeDelta.x;
-                                if (!(this.temp[this.tempCancel].sizeDelta.x >= rowWidth - 70f))
+                                // A name that fits is centred and its second copy kept out of sight; a longer one
+                                // scrolls, its second copy following 60 behind it.
+                                if (!(this.tops[this.row].sizeDelta.x >= rowWidth - 70f))
                                 {
-                                    this.tempClickable[this.tempCancel] = false;
-                                    this.cancelEndSize = rowWidth / 2f - this.temp[this.tempCancel].sizeDelta.x / 2f;
-                                    this.cancelEndPos = this.temp[this.tempCancel].anchoredPosition;
-                                    this.cancelEndPos.x = this.cancelEndSize;
-                                    this.temp[this.tempCancel].anchoredPosition = this.cancelEndPos;
-                                    this.joinRow = 9999;
-                                    this.rowPosition = this.tempResize[this.tempCancel].anchoredPosition;
-                                    this.rowPosition.x = this.joinRow;
-                                    this.tempResize[this.tempCancel].anchoredPosition = this.rowPosition;
+                                    this.scrolls[this.row] = false;
+                                    this.position = this.tops[this.row].anchoredPosition;
+                                    this.position.x = rowWidth / 2f - this.tops[this.row].sizeDelta.x / 2f;
+                                    this.tops[this.row].anchoredPosition = this.position;
+                                    this.position = this.secondTops[this.row].anchoredPosition;
+                                    this.position.x = 9999;
+                                    this.secondTops[this.row].anchoredPosition = this.position;
                                 }
                                 else
                                 {
-                                    this.tempClickable[this.tempCancel] = true;
-                                    this.lockedRow = 100;
-                                    this.scratchVector1 = this.temp[this.tempCancel].anchoredPosition;
-                                    this.scratchVector1.x = this.lockedRow;
-                                    this.temp[this.tempCancel].anchoredPosition = this.scratchVector1;
-                                    this.scratchValue1 = this.temp[this.tempCancel].anchoredPosition.x + this.temp[this.tempCancel].sizeDelta.x + 60f;
-                                    this.scratchVector2 = this.tempResize[this.tempCancel].anchoredPosition;
-                                    this.scratchVector2.x = this.scratchValue1;
-                                    this.tempResize[this.tempCancel].anchoredPosition = this.scratchVector2;
+                                    this.scrolls[this.row] = true;
+                                    this.position = this.tops[this.row].anchoredPosition;
+                                    this.position.x = 100;
+                                    this.tops[this.row].anchoredPosition = this.position;
+                                    this.position = this.secondTops[this.row].anchoredPosition;
+                                    this.position.x = this.tops[this.row].anchoredPosition.x + this.tops[this.row].sizeDelta.x + 60f;
+                                    this.secondTops[this.row].anchoredPosition = this.position;
                                 }
                             }
                             break;
@@ -65,38 +63,35 @@ public partial class Game : MonoBehaviour
                             break;
                         }
                 }
-                this.tempCancel = 0;
-                while (this.tempCancel < this.temp.Length)
+                this.row = 0;
+                while (this.row < this.tops.Length)
                 {
-                    if (this.tempClickable[this.tempCancel])
+                    if (this.scrolls[this.row])
                     {
                         float step = 50f * Time.deltaTime * Menus.MainCanvas.scaleFactor;
-                        this.scratchValue2 = this.temp[this.tempCancel].anchoredPosition.x - step;
-                        this.scratchVector3 = this.temp[this.tempCancel].anchoredPosition;
-                        this.scratchVector3.x = this.scratchValue2;
-                        this.temp[this.tempCancel].anchoredPosition = this.scratchVector3;
-                        this.scratchValue3 = this.tempResize[this.tempCancel].anchoredPosition.x - step;
-                        this.scratchVector4 = this.tempResize[this.tempCancel].anchoredPosition;
-                        this.scratchVector4.x = this.scratchValue3;
-                        this.tempResize[this.tempCancel].anchoredPosition = this.scratchVector4;
-                        if (!(this.temp[this.tempCancel].anchoredPosition.x >= -this.temp[this.tempCancel].sizeDelta.x))
+                        this.position = this.tops[this.row].anchoredPosition;
+                        this.position.x = this.position.x - step;
+                        this.tops[this.row].anchoredPosition = this.position;
+                        this.position = this.secondTops[this.row].anchoredPosition;
+                        this.position.x = this.position.x - step;
+                        this.secondTops[this.row].anchoredPosition = this.position;
+                        // A copy that has left the row on the left goes back in behind the other one.
+                        if (!(this.tops[this.row].anchoredPosition.x >= -this.tops[this.row].sizeDelta.x))
                         {
                             float rowWidth = this.game.CrewJoinRow.GetComponent<RectTransform>().sizeDelta.x + this.game.CrewJoinPurchaseCenter.sizeDelta.x + this.game.CrewJoinPurchaseCenterMessageMask.sizeDelta.x;
-                            this.scratchValue4 = Mathf.Max(rowWidth, this.tempResize[this.tempCancel].anchoredPosition.x + this.tempResize[this.tempCancel].sizeDelta.x + 60f);
-                            this.scratchVector5 = this.temp[this.tempCancel].anchoredPosition;
-                            this.scratchVector5.x = this.scratchValue4;
-                            this.temp[this.tempCancel].anchoredPosition = this.scratchVector5;
+                            this.position = this.tops[this.row].anchoredPosition;
+                            this.position.x = Mathf.Max(rowWidth, this.secondTops[this.row].anchoredPosition.x + this.secondTops[this.row].sizeDelta.x + 60f);
+                            this.tops[this.row].anchoredPosition = this.position;
                         }
-                        if (!(this.tempResize[this.tempCancel].anchoredPosition.x >= -this.tempResize[this.tempCancel].sizeDelta.x))
+                        if (!(this.secondTops[this.row].anchoredPosition.x >= -this.secondTops[this.row].sizeDelta.x))
                         {
                             float rowWidth = this.game.CrewJoinRow.GetComponent<RectTransform>().sizeDelta.x + this.game.CrewJoinPurchaseCenter.sizeDelta.x + this.game.CrewJoinPurchaseCenterMessageMask.sizeDelta.x;
-                            this.scratchValue5 = Mathf.Max(rowWidth, this.temp[this.tempCancel].anchoredPosition.x + this.temp[this.tempCancel].sizeDelta.x + 60f);
-                            this.scratchVector6 = this.tempResize[this.tempCancel].anchoredPosition;
-                            this.scratchVector6.x = this.scratchValue5;
-                            this.tempResize[this.tempCancel].anchoredPosition = this.scratchVector6;
+                            this.position = this.secondTops[this.row].anchoredPosition;
+                            this.position.x = Mathf.Max(rowWidth, this.tops[this.row].anchoredPosition.x + this.tops[this.row].sizeDelta.x + 60f);
+                            this.secondTops[this.row].anchoredPosition = this.position;
                         }
                     }
-                    this.tempCancel++;
+                    this.row++;
                 }
                 return this.YieldDefault(3);
             }

@@ -852,26 +852,11 @@ public partial class Game : MonoBehaviour
 		[System.Serializable]
 		internal sealed partial class ListJoinableCrewsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
-			internal RectTransform[] temp;
-			internal RectTransform[] tempResize;
-			internal bool[] tempClickable;
-			internal int tempCancel;
-			internal float cancelEndSize;
-			internal Vector2 cancelEndPos;
-			internal int joinRow;
-			internal Vector2 rowPosition;
-			internal int lockedRow;
-			internal Vector2 scratchVector1;
-			internal float scratchValue1;
-			internal Vector2 scratchVector2;
-			internal float scratchValue2;
-			internal Vector2 scratchVector3;
-			internal float scratchValue3;
-			internal Vector2 scratchVector4;
-			internal float scratchValue4;
-			internal Vector2 scratchVector5;
-			internal float scratchValue5;
-			internal Vector2 scratchVector6;
+			internal RectTransform[] tops;
+			internal RectTransform[] secondTops;
+			internal bool[] scrolls;
+			internal int row;
+			internal Vector2 position;
 			internal Game game;
 			
 			public ListJoinableCrewsEnumerator(Game self_)
