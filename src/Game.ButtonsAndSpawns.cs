@@ -725,7 +725,7 @@ public partial class Game
 					}
 					
 					BallObject = Self.BallsOpp[ Self.BallIndexOpp ].gameObject;
-					Self.OppBalOnTee = true;
+					Self.OppBallOnTee = true;
 					Self.BallsKickedOpp[ Self.BallIndexOpp ] = false;
 					BallSlot = Self.BallIndexOpp;
 				}

@@ -257,7 +257,7 @@ public partial class Game : MonoBehaviour
         InGame = false;
         GongSource.Play();
         // Hides a rival ball left waiting on the tee, since the tee is hidden next.
-        if (OppBalOnTee)
+        if (OppBallOnTee)
             BallsOpp[BallIndexOpp].gameObject.SetActive(false);
         OppTee.SetActive(false);
         StopCoroutine("FlashDot");

@@ -11,16 +11,13 @@ public partial class Game : MonoBehaviour
 		// The quantity is capped by canAfford, so a caller asking for more than can be paid for is
 		// charged only for what it can cover; the return value is the count actually paid.
 		qty = Math.Min(qty, canAfford(costObj));
-		int num = default(int);
 		if (costObj != null)
 		{
-			int i = 0;
-			for (; i < costObj.Length; i++)
+			for (int i = 0; i < costObj.Length; i++)
 			{
 				// Each requirement is charged Amount times the capped quantity, e.g. Amount 3 with
 				// qty 4 removes 12 from that resource.
-				num = costObj[i].Amount * qty;
-				civData[costObj[i].id].owned = civData[costObj[i].id].owned - num;
+				civData[costObj[i].id].owned = civData[costObj[i].id].owned - costObj[i].Amount * qty;
 			}
 		}
 		return qty;
@@ -67,16 +64,16 @@ public partial class Game : MonoBehaviour
 		doPurchase(Obj, 1);
 	}
 
-	public virtual void doPurchase(CivObj purchaseObj, int num)
+	public virtual void doPurchase(CivObj purchaseObj, int Quantity)
 	{
-		doPurchase(purchaseObj, num, false);
+		doPurchase(purchaseObj, Quantity, false);
 	}
 
-	public virtual void doPurchase(CivObj purchaseObj, int num, bool ConfirmedSkip)
+	public virtual void doPurchase(CivObj purchaseObj, int Quantity, bool ConfirmedSkip)
 	{
-		// num is capped here, but the signed branch below always adds exactly one to owned and
-		// charges cost() once, whatever num is.
-		num = canPurchase(purchaseObj, num);
+		// Quantity is capped here, but the signed branch below always adds exactly one to owned
+		// and charges cost() once, whatever Quantity is.
+		Quantity = canPurchase(purchaseObj, Quantity);
 		// A player who is not signed is only shown; nothing is charged or added.
 		if (civData[purchaseObj.id].signed)
 		{
@@ -85,7 +82,7 @@ public partial class Game : MonoBehaviour
 			// Cash is charged before owned is raised, so cost() is read at the current level.
 			AddCash(-purchaseObj.cost());
 			civData[purchaseObj.id].owned = civData[purchaseObj.id].owned + 1;
-			FinishPurchase(purchaseObj, num);
+			FinishPurchase(purchaseObj, Quantity);
 			UpdatePanes();
 			FlashParticles((RectTransform)Rows[purchaseObj.id].Image.GetComponent(typeof(RectTransform)), UpgradeParticles);
 			// The tutorial step fires once the kicker reaches two owned, which means after the
@@ -105,7 +102,7 @@ public partial class Game : MonoBehaviour
 	{
 		// The particle system is passed through a field because the coroutine is started by name
 		// with a single argument, the rectangle.
-		ThePart = WhichOnes;
+		FlashingParticles = WhichOnes;
 		// Stopping by name first means only one flash runs at a time; a new flash takes over from
 		// the old one.
 		StopCoroutine("FlashParticlesExecute");
@@ -114,7 +111,7 @@ public partial class Game : MonoBehaviour
 
 	public virtual IEnumerator FlashParticlesExecute(RectTransform TheRect)
 	{
-		ParticleSystem PartToUse = ThePart;
+		ParticleSystem PartToUse = FlashingParticles;
 		PartToUse.Stop();
 		PartToUse.gameObject.SetActive(true);
 		Vector3[] TempArray = new Vector3[4];
@@ -132,12 +129,12 @@ public partial class Game : MonoBehaviour
 		PartToUse.gameObject.SetActive(false);
 	}
 
-	public virtual int FinishPurchase(CivObj purchaseObj, int num)
+	public virtual int FinishPurchase(CivObj purchaseObj, int Quantity)
 	{
-		return num;
+		return Quantity;
 	}
 
-	public virtual void PurchaseStat(int num, string RowID)
+	public virtual void PurchaseStat(int Quantity, string RowID)
 	{
 		UpgradeSound.Play();
 		// The cost is read from the current total upgrade count and stat level before either one
@@ -154,39 +151,38 @@ public partial class Game : MonoBehaviour
 		UpgradeSound.Play();
 		// RowID is "StadiumRow" followed by an index; the indexes below NumberOfStadiumUpgrades
 		// are stadium items and the ones above are balls.
-		int num = int.Parse(RowID.Replace("StadiumRow", string.Empty));
-		if (num < NumberOfStadiumUpgrades)
+		int index = int.Parse(RowID.Replace("StadiumRow", string.Empty));
+		if (index < NumberOfStadiumUpgrades)
 		{
 			// The saved key becomes "Stadium" + "StadiumRowN", and this is why the loop below
 			// reads "StadiumStadiumRow" + i.
 			Saver.Set("Stadium" + RowID, true);
-			AddCash(-StadiumCost(num));
-			bool flag = true;
-			int i = 0;
-			for (; i < NumberOfStadiumUpgrades; i++)
+			AddCash(-StadiumCost(index));
+			bool allOwned = true;
+			for (int i = 0; i < NumberOfStadiumUpgrades; i++)
 			{
 				if (!Saver.GetBoolean("StadiumStadiumRow" + i.ToString()))
 				{
-					flag = false;
+					allOwned = false;
 					break;
 				}
 			}
-			if (flag)
+			if (allOwned)
 			{
 				Menu.Achievement("maxStadium", 100f);
 			}
 		}
 		else
 		{
-			// num2 is the ball index, e.g. with 5 stadium upgrades, row 7 is ball 2.
-			int num2 = num - NumberOfStadiumUpgrades;
+			// The ball's index, e.g. with 5 stadium upgrades, row 7 is ball 2.
+			int ball = index - NumberOfStadiumUpgrades;
 			// A ball that is already owned is equipped again without being charged a second time.
-			if (!Saver.GetBoolean("BallOwned" + num2.ToString()) && num2 != 0)
+			if (!Saver.GetBoolean("BallOwned" + ball.ToString()) && ball != 0)
 			{
-				Saver.Set("BallOwned" + num2.ToString(), true);
-				AddCurrency(-BallCost(num2));
+				Saver.Set("BallOwned" + ball.ToString(), true);
+				AddCurrency(-BallCost(ball));
 			}
-			EquipBall(num2);
+			EquipBall(ball);
 		}
 		UpdatePanes();
 	}
@@ -198,7 +194,7 @@ public partial class Game : MonoBehaviour
 		BallMat.mainTexture = BallTextures[Index];
 	}
 
-	public virtual void PurchaseAchievement(int num, string RowID)
+	public virtual void PurchaseAchievement(int Quantity, string RowID)
 	{
 		UpgradeSound.Play();
 		// The reward rises by one with each claim of the same achievement: 1, then 2, then 3.
@@ -216,8 +212,8 @@ public partial class Game : MonoBehaviour
 	{
 		// The balance never drops below zero, so a spend that is larger than the balance just
 		// leaves zero.
-		int num = (int)Mathf.Clamp(Saver.GetInt("Currency") + Amount, 0f, float.PositiveInfinity);
-		Saver.Set("Currency", num);
+		int currency = (int)Mathf.Clamp(Saver.GetInt("Currency") + Amount, 0f, float.PositiveInfinity);
+		Saver.Set("Currency", currency);
 		// Only grants from 1 to 99 are counted toward the total diamonds score; spends and large
 		// packs are left out.
 		if (Amount > 0 && Amount < 100)
@@ -230,7 +226,7 @@ public partial class Game : MonoBehaviour
 		{
 			EquipBall(BallTextures.Length - 1);
 		}
-		ScoreDiamonds.text = ToUnit(num);
+		ScoreDiamonds.text = ToUnit(currency);
 		Saver.Save();
 	}
 
@@ -238,47 +234,47 @@ public partial class Game : MonoBehaviour
 	{
 		// Cash is clamped at zero, the same as currency, so an overspend does not leave a negative
 		// balance.
-		Super a = Super.Clamp(Saver.GetSuper("Cash") + AmountToAdd, 0f, float.PositiveInfinity);
-		Saver.Set("Cash", a);
+		Super cash = Super.Clamp(Saver.GetSuper("Cash") + AmountToAdd, 0f, float.PositiveInfinity);
+		Saver.Set("Cash", cash);
 		ScoreCash.text = Saver.GetSuper("Cash").ToString();
 	}
 
 	public virtual void AddWeekly(int Amount)
 	{
-		int num = (int)Mathf.Clamp(Saver.GetInt("WeeklyRewards") + Amount, 0f, float.PositiveInfinity);
-		Saver.Set("WeeklyRewards", num);
-		ScoreMedals.text = ToUnit(num);
+		int weekly = (int)Mathf.Clamp(Saver.GetInt("WeeklyRewards") + Amount, 0f, float.PositiveInfinity);
+		Saver.Set("WeeklyRewards", weekly);
+		ScoreMedals.text = ToUnit(weekly);
 	}
 
 	public virtual void AddCareer(int Amount)
 	{
-		int num = (int)Mathf.Clamp(Saver.GetInt("CareerRewards") + Amount, 0f, float.PositiveInfinity);
-		Saver.Set("CareerRewards", num);
-		ScoreTrophies.text = ToUnit(num);
+		int career = (int)Mathf.Clamp(Saver.GetInt("CareerRewards") + Amount, 0f, float.PositiveInfinity);
+		Saver.Set("CareerRewards", career);
+		ScoreTrophies.text = ToUnit(career);
 	}
 
-	public virtual void CompletePurchase(string message)
+	public virtual void CompletePurchase(string ProductId)
 	{
-		int num = default(int);
-		if (message == "diamonds0")
+		int amount = default(int);
+		if (ProductId == "diamonds0")
 		{
-			num = (int)Mathf.Ceil(Menus.Tune("TuneIAPAmount0"));
+			amount = (int)Mathf.Ceil(Menus.Tune("TuneIAPAmount0"));
 		}
-		else if (message == "diamonds1")
+		else if (ProductId == "diamonds1")
 		{
-			num = (int)Mathf.Ceil(Menus.Tune("TuneIAPAmount1"));
+			amount = (int)Mathf.Ceil(Menus.Tune("TuneIAPAmount1"));
 		}
-		else if (message == "diamonds2")
+		else if (ProductId == "diamonds2")
 		{
-			num = (int)Mathf.Ceil(Menus.Tune("TuneIAPAmount2"));
+			amount = (int)Mathf.Ceil(Menus.Tune("TuneIAPAmount2"));
 		}
-		else if (message == "diamonds3")
+		else if (ProductId == "diamonds3")
 		{
-			num = (int)Mathf.Ceil(Menus.Tune("TuneIAPAmount3"));
+			amount = (int)Mathf.Ceil(Menus.Tune("TuneIAPAmount3"));
 		}
-		else if (message == "diamonds4")
+		else if (ProductId == "diamonds4")
 		{
-			num = (int)Mathf.Ceil(Menus.Tune("TuneIAPAmount4"));
+			amount = (int)Mathf.Ceil(Menus.Tune("TuneIAPAmount4"));
 			Saver.Set("ProPack", true);
 			if (GoldBallOnStadiumMenu)
 			{
@@ -289,9 +285,9 @@ public partial class Game : MonoBehaviour
 		if (SaleTimeRemaining > 0)
 		{
 			SaleTimeRemaining = 0;
-			num += (int)Mathf.Round((float)num * 0.05f);
+			amount += (int)Mathf.Round(amount * 0.05f);
 		}
-		AddCurrency(num);
+		AddCurrency(amount);
 	}
 
 	public virtual void RatedApp()
@@ -306,8 +302,7 @@ public partial class Game : MonoBehaviour
 		purchaseObj.age = GenerateAge(purchaseObj);
 		purchaseObj.weight = GenerateWeight(purchaseObj);
 		purchaseObj.height = GenerateHeight(purchaseObj);
-		int i = 0;
-		for (; i < purchaseObj.stats.Length; i++)
+		for (int i = 0; i < purchaseObj.stats.Length; i++)
 		{
 			// Unity's integer Random.Range leaves out the upper bound, so stats run from 50 to 69
 			// and ages from 20 to 24.
@@ -349,23 +344,23 @@ public partial class Game : MonoBehaviour
 		}
 		// The name is split on single spaces: the first word becomes the first name and the rest
 		// are joined as the last name, while one word alone becomes the last name.
-		string[] array = System.Text.RegularExpressions.Regex.Split(Menus.PlayerName, " ");
+		string[] words = System.Text.RegularExpressions.Regex.Split(Menus.PlayerName, " ");
 		civData["kicker"].nameFirst = string.Empty;
 		civData["kicker"].nameLast = string.Empty;
-		if (array.Length == 1)
+		if (words.Length == 1)
 		{
-			civData["kicker"].nameLast = array[0];
+			civData["kicker"].nameLast = words[0];
 		}
-		else if (array.Length > 1)
+		else if (words.Length > 1)
 		{
-			civData["kicker"].nameFirst = array[0];
-			for (int i = 1; i < array.Length; i++)
+			civData["kicker"].nameFirst = words[0];
+			for (int i = 1; i < words.Length; i++)
 			{
 				if (civData["kicker"].nameLast != string.Empty)
 				{
 					civData["kicker"].nameLast = civData["kicker"].nameLast + " ";
 				}
-				civData["kicker"].nameLast = civData["kicker"].nameLast + array[i];
+				civData["kicker"].nameLast = civData["kicker"].nameLast + words[i];
 			}
 		}
 		Tutorial(0);
@@ -409,9 +404,9 @@ public partial class Game : MonoBehaviour
 			{
 				Menu.Popup("View and upgrade a player's stats by tapping on their position box.", 2f);
 				StopCoroutine("FlashButton");
-				Color imageColor2 = Rows["quarterback"].PurchaseButton.image.color;
-				imageColor2.a = 1f;
-				Rows["quarterback"].PurchaseButton.image.color = imageColor2;
+				Color imageColor = Rows["quarterback"].PurchaseButton.image.color;
+				imageColor.a = 1f;
+				Rows["quarterback"].PurchaseButton.image.color = imageColor;
 				StartCoroutine("FlashButton", Rows["quarterback"].RowButton);
 				PlayerStatsTutorialPrompt = true;
 			}
@@ -419,9 +414,9 @@ public partial class Game : MonoBehaviour
 			{
 				Menu.Popup("Continue earning points and upgrading players until you have finished this week's training. Sunday is game day!", 2f);
 				StopCoroutine("FlashButton");
-				Color imageColor3 = Rows["quarterback"].RowButton.image.color;
-				imageColor3.a = 1f;
-				Rows["quarterback"].RowButton.image.color = imageColor3;
+				Color imageColor = Rows["quarterback"].RowButton.image.color;
+				imageColor.a = 1f;
+				Rows["quarterback"].RowButton.image.color = imageColor;
 				StartCoroutine("FlashButton", PlayerBack);
 			}
 			else if (Index == 6)
@@ -526,24 +521,24 @@ public partial class Game : MonoBehaviour
 	{
 		while (true)
 		{
-			Color imageColor = TheButton.image.color;
-			imageColor.a = 0.3f;
-			TheButton.image.color = imageColor;
+			Color fadedColor = TheButton.image.color;
+			fadedColor.a = 0.3f;
+			TheButton.image.color = fadedColor;
 			yield return new WaitForSeconds(0.15f);
-			Color imageColor3 = TheButton.image.color;
-			imageColor3.a = 1f;
-			TheButton.image.color = imageColor3;
+			Color shownColor = TheButton.image.color;
+			shownColor.a = 1f;
+			TheButton.image.color = shownColor;
 			yield return new WaitForSeconds(0.15f);
 		}
 	}
 
 	public virtual void KickBall(bool YourBall)
 	{
-		GameObject gameObject;
+		GameObject ball;
 		if (YourBall)
 		{
 			Tutorial(1);
-			gameObject = Balls[BallIndex].gameObject;
+			ball = Balls[BallIndex].gameObject;
 			BallsKicked[BallIndex] = true;
 			// Cash can drop on every sixth kick, but only on practice day 7, or on day 6 after
 			// this game was seen; because && binds tighter than ||, day 7 drops no matter what the
@@ -562,49 +557,48 @@ public partial class Game : MonoBehaviour
 		}
 		else
 		{
-			gameObject = BallsOpp[BallIndexOpp].gameObject;
+			ball = BallsOpp[BallIndexOpp].gameObject;
 			BallsKickedOpp[BallIndexOpp] = true;
-			OppBalOnTee = false;
+			OppBallOnTee = false;
 		}
-		Vector3 position = gameObject.transform.position;
+		Vector3 position = ball.transform.position;
 		position.y = Ball.position.y;
-		gameObject.transform.position = position;
-		gameObject.transform.localScale = Vector3.one * 0.1f;
+		ball.transform.position = position;
+		ball.transform.localScale = Vector3.one * 0.1f;
 		AddKickPoints(YourBall);
-		gameObject.rigidbody.isKinematic = false;
-		gameObject.collider.enabled = true;
-		Vector2 vector = default(Vector2);
-		float num = 0.5f;
-		vector.x = vector.x + UnityEngine.Random.Range(-2.3f, 2.3f) * (1f - num) * 25f;
-		gameObject.rigidbody.useGravity = true;
-		float num2 = UnityEngine.Random.Range(0.4f, 1.5f);
-		vector.y = 500 + num2 * 200;
-		// Example: with num2 = 1, vector.y is 700, which gives a forward speed of 700*0.49/20 =
+		ball.rigidbody.isKinematic = false;
+		ball.collider.enabled = true;
+		Vector2 kick = default(Vector2);
+		kick.x = kick.x + UnityEngine.Random.Range(-2.3f, 2.3f) * 0.5f * 25f;
+		ball.rigidbody.useGravity = true;
+		float power = UnityEngine.Random.Range(0.4f, 1.5f);
+		kick.y = 500 + power * 200;
+		// Example: with power = 1, kick.y is 700, which gives a forward speed of 700*0.49/20 =
 		// 17.15 and an upward speed of 700*0.28/20 = 9.8.
-		gameObject.rigidbody.velocity = new Vector3(vector.x, vector.y / 2 * 0.7f * 0.8f, vector.y * 0.7f * 0.7f) / 20f;
-		gameObject.rigidbody.angularVelocity = new Vector3(-vector.y / 14, vector.x / 8);
-		StartCoroutine_Auto(TrackBall(gameObject.transform, YourBall));
+		ball.rigidbody.velocity = new Vector3(kick.x, kick.y / 2 * 0.7f * 0.8f, kick.y * 0.7f * 0.7f) / 20f;
+		ball.rigidbody.angularVelocity = new Vector3(-kick.y / 14, kick.x / 8);
+		StartCoroutine_Auto(TrackBall(ball.transform, YourBall));
 		StartCoroutine_Auto(SpawnBall(YourBall));
 	}
 
 	public virtual void AddKickPoints(bool YourBall)
 	{
-		Super super = default(Super);
+		Super points = default(Super);
 		if (YourBall)
 		{
-			super = civData["kicker"].efficiency();
+			points = civData["kicker"].efficiency();
 			if (SkillActive[2])
 			{
-				super *= 1 + SkillAmounts[2] * 0.01f;
+				points *= 1 + SkillAmounts[2] * 0.01f;
 			}
-			KickPointsThisTick += super;
-			It += super;
+			KickPointsThisTick += points;
+			TotalKickPoints += points;
 		}
 		if (InGame)
 		{
 			if (YourBall)
 			{
-				ScoreYou += super;
+				ScoreYou += points;
 			}
 			else
 			{
@@ -619,20 +613,20 @@ public partial class Game : MonoBehaviour
 		}
 		if (YourBall && !ScoreRematch.gameObject.activeSelf && !SessionTransitioning)
 		{
-			Vector3 vector = camera.WorldToScreenPoint(Ball.position + new Vector3(0f, 0.2f, 0f));
-			PlusThing(super, new Vector2(vector.x, vector.y), false, new Color(0.33f, 0.59f, 1f));
+			Vector3 screenPoint = camera.WorldToScreenPoint(Ball.position + new Vector3(0f, 0.2f, 0f));
+			PlusThing(points, new Vector2(screenPoint.x, screenPoint.y), false, new Color(0.33f, 0.59f, 1f));
 		}
 		UpdatePanes();
 	}
 
 	public virtual float ExtraPlayerMultiplier()
 	{
-		float num = (float)(offenseData.Count - 1) * 1f;
-		float num2 = (float)defenseData.Count * 1f;
-		float num3 = num + num2;
+		float offense = offenseData.Count - 1;
+		float defense = defenseData.Count;
+		float roster = offense + defense;
 		// The bonus grows with weeks played as a share of the total roster; defense counts only
-		// after DefenseAllowedWeek. Lerp clamps t at 1, so it stops at num + num2.
-		return Mathf.Lerp(1f, num, (float)TotalWeek() / num3) + Mathf.Lerp(1f, num2, Mathf.Clamp(TotalWeek() - DefenseAllowedWeek, 0f, float.PositiveInfinity) / num3);
+		// after DefenseAllowedWeek. Lerp clamps t at 1, so it stops at offense + defense.
+		return Mathf.Lerp(1f, offense, TotalWeek() / roster) + Mathf.Lerp(1f, defense, Mathf.Clamp(TotalWeek() - DefenseAllowedWeek, 0f, float.PositiveInfinity) / roster);
 	}
 
 	public virtual IEnumerator CountPickup(int Index)
@@ -670,13 +664,13 @@ public partial class Game : MonoBehaviour
 		TheCash.gameObject.SetActive(false);
 	}
 
-	public virtual IEnumerator TrackBall(Transform Obj, object YourBall)
+	public virtual IEnumerator TrackBall(Transform Obj, bool YourBall)
 	{
 		float Counter = 0f;
 		bool ReplaceMesh = false;
 		bool ShownParts = false;
 		ParticleSystem PartSystem;
-		if (Convert.ToBoolean(YourBall))
+		if (YourBall)
 		{
 			PartSystem = ParticlesYou;
 		}
@@ -730,13 +724,13 @@ public partial class Game : MonoBehaviour
 
 	public virtual int GenerateOpponent(bool IsRaid)
 	{
-		int num = default(int);
+		int weeksBack = default(int);
 		if (IsRaid)
 		{
-			num = 1;
+			weeksBack = 1;
 		}
 		// A raid faces the previous week's strength, and the week is never below 1.
-		return (int)(Mathf.Clamp(TotalWeek() + 1 - num, 1f, float.PositiveInfinity) * OpponentSkew());
+		return (int)(Mathf.Clamp(TotalWeek() + 1 - weeksBack, 1f, float.PositiveInfinity) * OpponentSkew());
 	}
 
 	public virtual void StartNewSession(bool Progress)
@@ -821,32 +815,32 @@ public partial class Game : MonoBehaviour
 
 	public virtual string ConvertHeight(int Inches)
 	{
-		int num = default(int);
-		string text2;
+		int centimeters = default(int);
+		string height;
 		if (Settings.Language == "English")
 		{
 			// Example: 74 inches shows as 6'2".
-			text2 = Mathf.Floor(Inches * 1f / 12).ToString() + "'" + (Inches % 12).ToString() + "\"";
+			height = Mathf.Floor(Inches * 1f / 12).ToString() + "'" + (Inches % 12).ToString() + "\"";
 		}
 		else
 		{
-			num = (int)Mathf.Round(Inches * 2.54f);
+			centimeters = (int)Mathf.Round(Inches * 2.54f);
 			if (Settings.Language == "Russian" || Settings.Language == "German" || Settings.Language == "Japanese")
 			{
-				text2 = Mathf.Round(num).ToString() + Loc.L("Centimeters");
+				height = Mathf.Round(centimeters).ToString() + Loc.L("Centimeters");
 			}
 			else
 			{
 				// Example: 74 inches rounds to 188 cm and shows as 1.88 meters, or 1,88 in French
 				// or Spanish.
-				string text = (num * 0.01f).ToString("F2") + Loc.L("Meters");
+				string meters = (centimeters * 0.01f).ToString("F2") + Loc.L("Meters");
 				if (Settings.Language == "French" || Settings.Language == "Spanish")
 				{
-					text = text.Replace(".", ",");
+					meters = meters.Replace(".", ",");
 				}
-				text2 = text;
+				height = meters;
 			}
 		}
-		return text2;
+		return height;
 	}
 }

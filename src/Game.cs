@@ -459,7 +459,7 @@ public partial class Game : MonoBehaviour
 	/// component is created.
 	/// </summary>
 	float VerticalLook = -0.55f;
-	Super It;
+	Super TotalKickPoints;
 	/// <summary>
 	/// This is public, but Unity still does not serialize a Dictionary. It never shows in the
 	/// Inspector and is null until code assigns it.
@@ -473,7 +473,7 @@ public partial class Game : MonoBehaviour
 	int SaveCounter;
 	[NonSerialized]
 	public static int ReVerifySubtraction;
-	ParticleSystem ThePart;
+	ParticleSystem FlashingParticles;
 	bool ProfileNameEntry;
 	bool PlayerStatsTutorialPrompt;
 	int BallIndex;
@@ -483,7 +483,7 @@ public partial class Game : MonoBehaviour
 	/// </summary>
 	bool FirstSpawn = true;
 	bool FirstSpawnOpp = true;
-	bool OppBalOnTee;
+	bool OppBallOnTee;
 	Super ProgressRemaining;
 	int KicksSinceCash;
 	Super KickPointsThisTick;
