@@ -244,22 +244,22 @@ public class CivObj
     /// </summary>
     internal Super CostFormula()
     {
-        float num = 1 + positionIndex * 1.13f;
+        float positionFactor = 1 + positionIndex * 1.13f;
         if (this.id == "kicker")
         {
             if (this.owned == 1)
             {
                 return new Super(8f);
             }
-            return Super.Round(Super.Pow(Menus.Tune("TuneCostGrowth"), this.owned) * num * 10f);
+            return Super.Round(Super.Pow(Menus.Tune("TuneCostGrowth"), this.owned) * positionFactor * 10f);
         }
-        return Super.Round(Super.Pow(Menus.Tune("TuneCostGrowth"), this.owned) * num * 10f * 2f);
+        return Super.Round(Super.Pow(Menus.Tune("TuneCostGrowth"), this.owned) * positionFactor * 10f * 2f);
     }
 
     /// <summary>
     /// The argument is ignored; owned always returns to initOwned.
     /// </summary>
-    internal int InitFormula(int Asdf)
+    internal int InitFormula(int Ignored)
     {
         return this.owned = this.initOwned;
     }
@@ -274,14 +274,14 @@ public class CivObj
     /// </summary>
     internal float StatAverageFormula()
     {
-        float num = default(float);
-        int num2 = 0;
-        while (num2 < stats.Length)
+        float sum = default(float);
+        int i = 0;
+        while (i < stats.Length)
         {
-            num += stats[num2].Value;
-            num2++;
+            sum += stats[i].Value;
+            i++;
         }
-        return num / stats.Length;
+        return sum / stats.Length;
     }
 
     internal void ResetFormula()
@@ -294,46 +294,46 @@ public class CivObj
     /// </summary>
     internal Super EffectFormula(int Amount)
     {
-        float num = (1 + this.positionIndex * 0.13f);
+        float positionFactor = (1 + this.positionIndex * 0.13f);
         if (Amount == 0)
         {
             return new Super(0f);
         }
-        float num2 = 1;
+        float multiplier = 1;
         // Skill slots 3 and 4 raise output by their amount in percent, and slot 5 lowers it for
         // the other team; for example 10 in slot 4 multiplies by 1.1.
         if (this.id == "quarterback" && Game.SkillActive[3])
         {
-            num2 *= (1 + Game.SkillAmounts[3] * 0.01f);
+            multiplier *= (1 + Game.SkillAmounts[3] * 0.01f);
         }
         if (this.type == "offense" && this.id != "kicker" && Game.SkillActive[4])
         {
-            num2 *= (1 + Game.SkillAmounts[4] * 0.01f);
+            multiplier *= (1 + Game.SkillAmounts[4] * 0.01f);
         }
         if (!this.yourTeam && Game.SkillActive[5])
         {
-            num2 *= (1 - Game.SkillAmounts[5] * 0.01f);
+            multiplier *= (1 - Game.SkillAmounts[5] * 0.01f);
         }
         // Each superstar on the same side adds TuneSuperstarBonus percent.
-        num2 *= 1 + Menus.Tune("TuneSuperstarBonus") * 0.01f * Game.NumberOfSuperstars(this.type == "offense");
+        multiplier *= 1 + Menus.Tune("TuneSuperstarBonus") * 0.01f * Game.NumberOfSuperstars(this.type == "offense");
         // The clamp keeps output at least equal to Amount even when growth^Amount is smaller.
-        Super super = Super.Clamp(Super.Pow(Menus.Tune("TuneEffectGrowth"), Amount), Amount, float.PositiveInfinity) * num2 * 2f;
+        Super effect = Super.Clamp(Super.Pow(Menus.Tune("TuneEffectGrowth"), Amount), Amount, float.PositiveInfinity) * multiplier * 2f;
         if (this.type == "defense")
         {
             // Defense value is spread over its covers: with two covers it is scaled by 2 times
             // TuneDefenseScalar, with four by 1 times it. An empty cover list divides by zero.
-            super = super * (4f / offensiveCovers.Length * Menus.Tune("TuneDefenseScalar"));
+            effect = effect * (4f / offensiveCovers.Length * Menus.Tune("TuneDefenseScalar"));
         }
         else
         {
             if (this.id != "kicker" && this.id != "ekicker")
             {
-                super = super * 4f;
+                effect = effect * 4f;
             }
         }
         // The position factor is applied last; positionIndex 3 gives 1.39.
-        super = super * num;
-        return super;
+        effect = effect * positionFactor;
+        return effect;
     }
 
     internal Super EfficiencyValue()
@@ -376,26 +376,26 @@ public class CivObj
 
     internal Super NegativeEfficiencyValue()
     {
-        Super super = default(Super);
-        int num = 0;
+        Super total = default(Super);
+        int i = 0;
         // Subtracts the efficiency of every covering object. Your team looks up the "e"-prefixed
         // id of the other side; opponents use the plain id. A missing key makes the dictionary
         // lookup throw.
-        while (num < defensiveCovers.Length)
+        while (i < defensiveCovers.Length)
         {
-            CivObj civObj = null;
+            CivObj cover = null;
             if (yourTeam)
             {
-                civObj = Game.civData["e" + defensiveCovers[num]];
+                cover = Game.civData["e" + defensiveCovers[i]];
             }
             else
             {
-                civObj = Game.civData[defensiveCovers[num]];
+                cover = Game.civData[defensiveCovers[i]];
             }
-            super -= civObj.efficiency.Invoke();
-            num++;
+            total -= cover.efficiency.Invoke();
+            i++;
         }
-        return super;
+        return total;
     }
 
     internal string OffenseEffectText()
@@ -413,12 +413,11 @@ public class CivObj
     internal string DefenseEffectText()
     {
         string text = Loc.L("OPPS") + ": ";
-        string[] array = new string[offensiveCovers.Length];
-        int num = 0;
-        while (num < array.Length)
+        int i = 0;
+        while (i < offensiveCovers.Length)
         {
-            string text2 = string.Empty;
-            if (num > 0)
+            string unit = string.Empty;
+            if (i > 0)
             {
                 text = text + ", ";
             }
@@ -429,22 +428,22 @@ public class CivObj
             {
                 if (this.signed)
                 {
-                    text = text + Game.civData[offensiveCovers[num]].abbreviation + " " + Super.SuperString(Super.Even(Game.civData["e" + offensiveCovers[num]].efficiency.Invoke())) + "<color=#ff5b5f> - " + Super.SuperString(Super.Even(effectEfficiency.Invoke())) + "</color>";
+                    text = text + Game.civData[offensiveCovers[i]].abbreviation + " " + Super.SuperString(Super.Even(Game.civData["e" + offensiveCovers[i]].efficiency.Invoke())) + "<color=#ff5b5f> - " + Super.SuperString(Super.Even(effectEfficiency.Invoke())) + "</color>";
                     // Increments here because continue skips the increment at the end of the loop.
-                    num++;
+                    i++;
                     continue;
                 }
                 text = text + "-";
             }
             else
             {
-                if (Game.civData[offensiveCovers[num]].isPercentage)
+                if (Game.civData[offensiveCovers[i]].isPercentage)
                 {
-                    text2 = "%";
+                    unit = "%";
                 }
-                text = text + effectEfficiency.Invoke().ToString() + text2 + " " + Game.civData[offensiveCovers[num]].abbreviation;
+                text = text + effectEfficiency.Invoke().ToString() + unit + " " + Game.civData[offensiveCovers[i]].abbreviation;
             }
-            num++;
+            i++;
         }
         return text;
     }
