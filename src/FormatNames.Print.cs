@@ -8,67 +8,67 @@ public partial class FormatNames : MonoBehaviour
     {
         // Each list is a comma-separated string split into one name per entry; an empty source
         // string still yields one empty entry, which gets printed as "".
-        string[] array = Regex.Split(LastNames,",");
-        string text = string.Empty;
-        int num = 0;
-        int num2 = 0;
-        while (num2 < array.Length)
+        string[] entries = Regex.Split(LastNames,",");
+        string list = string.Empty;
+        int column = 0;
+        int i = 0;
+        while (i < entries.Length)
         {
-            // Only every eleventh last name is kept: entries 0, 11, 22 and so on, because num
+            // Only every eleventh last name is kept: entries 0, 11, 22 and so on, because column
             // cycles 0..10 and resets at 11.
-            if (num == 0)
+            if (column == 0)
             {
                 // The comma goes before every name except the first, so the printed list has no
                 // leading or trailing comma.
-                if (text != string.Empty)
+                if (list != string.Empty)
                 {
-                    text = text + ",";
+                    list = list + ",";
                 }
-                text = text + "\"" + array[num2] + "\"";
+                list = list + "\"" + entries[i] + "\"";
             }
-            num++;
-            if (num == 11)
+            column++;
+            if (column == 11)
             {
-                num = 0;
+                column = 0;
             }
-            num2++;
+            i++;
         }
-        print(text);
-        array = Regex.Split(FirstNames,",");
-        text = string.Empty;
-        float num3 = default(float);
-        num2 = 0;
-        while (num2 < array.Length)
+        print(list);
+        entries = Regex.Split(FirstNames,",");
+        list = string.Empty;
+        float number = default(float);
+        i = 0;
+        while (i < entries.Length)
         {
             // Entries that parse as a number are dropped, so only the non-numeric tokens reach the
             // printed list.
-            if (!float.TryParse(array[num2], out num3))
+            if (!float.TryParse(entries[i], out number))
             {
-                if (text != string.Empty)
+                if (list != string.Empty)
                 {
-                    text = text + ",";
+                    list = list + ",";
                 }
-                text = text + "\"" + array[num2] + "\"";
+                list = list + "\"" + entries[i] + "\"";
             }
-            num2++;
+            i++;
         }
-        print(text);
-        array = Regex.Split(FirstNamesFemale,",");
-        text = string.Empty;
-        num2 = 0;
-        while (num2 < array.Length)
+        print(list);
+        entries = Regex.Split(FirstNamesFemale,",");
+        list = string.Empty;
+        i = 0;
+        while (i < entries.Length)
         {
-            if (!float.TryParse(array[num2], out num3))
+            if (!float.TryParse(entries[i], out number))
             {
-                if (text != string.Empty)
+                if (list != string.Empty)
                 {
-                    text = text + ",";
+                    list = list + ",";
                 }
-                text = text + "\"" + array[num2] + "\"";
+                list = list + "\"" + entries[i] + "\"";
             }
-            num2++;
+            i++;
         }
-        print(text);
+        print(list);
     }
 
     public virtual void Main()
