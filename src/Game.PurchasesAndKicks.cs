@@ -292,7 +292,7 @@ public partial class Game : MonoBehaviour
 
 	public virtual void RatedApp()
 	{
-		AddCurrency(20);
+		AddCurrency((int)Mathf.Round(Menus.Tune("TuneStoreActionPayout")));
 	}
 
 	public virtual void GeneratePlayer(CivObj purchaseObj)

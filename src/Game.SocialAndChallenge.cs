@@ -34,7 +34,7 @@ public partial class Game : MonoBehaviour
 			Saver.Set("FacebookFollow", true);
 			Saver.Save();
 
-			AddCurrency(20);
+			AddCurrency((int)Mathf.Round(Menus.Tune("TuneStoreActionPayout")));
 
 			Application.OpenURL("http://facebook.com/examplestudio");
 
@@ -56,7 +56,7 @@ public partial class Game : MonoBehaviour
 			Saver.Set("TwitterFollow", true);
 			Saver.Save();
 
-			AddCurrency(20);
+			AddCurrency((int)Mathf.Round(Menus.Tune("TuneStoreActionPayout")));
 
 			Application.OpenURL("http://twitter.com/examplestudio");
 
@@ -70,17 +70,16 @@ public partial class Game : MonoBehaviour
 	IEnumerator CrewMottoSubmitComplete()
 	{
 		WWWForm PostData = new WWWForm();
-		int P = 0;
-		if (CrewMottoPrivacy.isOn) P = 1;
-		int I = Saver.GetInt("CrewID");
-		string MyCrew = Menus.NEscapeURL(CrewMottoSubmitBox.text);
-		// The hash covers the escaped motto and P exactly as they are posted below.
-		string MyCode = Menus.Hash(Menus.Hash("HASH_SALT_1" + Settings.DeviceID + "HASH_SALT_2") + "HASH_SALT_3" + Menus.Hash(MyCrew + "HASH_SALT_4" + P.ToString()));
+		int privacy = 0;
+		if (CrewMottoPrivacy.isOn) privacy = 1;
+		string motto = Menus.NEscapeURL(CrewMottoSubmitBox.text);
+		// The hash covers the escaped motto and privacy flag exactly as they are posted below.
+		string signature = Menus.Hash(Menus.Hash("HASH_SALT_1" + Settings.DeviceID + "HASH_SALT_2") + "HASH_SALT_3" + Menus.Hash(motto + "HASH_SALT_4" + privacy.ToString()));
 		PostData.AddField("DeviceID", Settings.DeviceID);
 		PostData.AddField("CrewID", Saver.GetInt("CrewID").ToString());
-		PostData.AddField("CrewPrivacy", P.ToString());
-		PostData.AddField("CrewMotto", MyCrew);
-		PostData.AddField("scra", MyCode);
+		PostData.AddField("CrewPrivacy", privacy.ToString());
+		PostData.AddField("CrewMotto", motto);
+		PostData.AddField("scra", signature);
 
 		WWW www = new WWW("http://gameserver.example/System/FootballClicker/CrewMottoP.php", PostData);
 		yield return www;
@@ -112,22 +111,22 @@ public partial class Game : MonoBehaviour
 				print ("grabit");
 				// This leaves 165 steps before the counter can reach Target again.
 				AsyncRaidDataGrabCounter = -120;
-				WWWForm P = new WWWForm();
-				P.AddField("DeviceID", Settings.DeviceID);
-				WWW www = new WWW("http://gameserver.example/System/FootballClicker/FindOpponent.php", P);
+				WWWForm form = new WWWForm();
+				form.AddField("DeviceID", Settings.DeviceID);
+				WWW www = new WWW("http://gameserver.example/System/FootballClicker/FindOpponent.php", form);
 				yield return www;
 				if (string.IsNullOrEmpty(www.error)) {
 				print (www.text);
-					string[] N = Regex.Split(www.text, "`");
+					string[] fields = Regex.Split(www.text, "`");
 					// A usable reply has five backtick-separated fields, the first being "1".
-					if (N.Length == 5 && N[0] == "1") {
+					if (fields.Length == 5 && fields[0] == "1") {
 						ClearRaidNotification();
 						// Integer Range gives 86400 to 259199 seconds, about one to three days; a
 						// tune of 0.5 gives 12 to 36 hours.
-						int R = (int)(UnityEngine.Random.Range(86400, 259200) * Menus.Tune("TuneAsyncRaidNotification"));
+						int delay = (int)(UnityEngine.Random.Range(86400, 259200) * Menus.Tune("TuneAsyncRaidNotification"));
 						Saver.Set("NextRaidData", www.text);
-						Saver.Set("NextRaidTime", DateTime.Now.AddSeconds(R).ToString());
-						print("Schedule raid for " + DateTime.Now.AddSeconds(R).ToString());
+						Saver.Set("NextRaidTime", DateTime.Now.AddSeconds(delay).ToString());
+						print("Schedule raid for " + DateTime.Now.AddSeconds(delay).ToString());
 						Saver.Save();
 					}
 				}
