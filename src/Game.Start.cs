@@ -32,10 +32,10 @@ public partial class Game : MonoBehaviour
         StartCoroutine(FlashNotifications());
         foreach (var source in sources)
         {
-            if (((AudioSource)source).gameObject.name == "MusicSource" || ((AudioSource)source).gameObject.name == "BossMusic")
-                MusicSources.Add(((AudioSource)source).gameObject);
+            if (source.gameObject.name == "MusicSource" || source.gameObject.name == "BossMusic")
+                MusicSources.Add(source.gameObject);
             else
-                SoundSources.Add(((AudioSource)source).gameObject);
+                SoundSources.Add(source.gameObject);
         }
         ToggleMute();
         StartingPosition = transform.position;
@@ -87,9 +87,9 @@ public partial class Game : MonoBehaviour
         Ball.rigidbody.useGravity = false;
         Ball.rigidbody.isKinematic = true;
         Ball.collider.enabled = false;
-        SkillAmounts = new System.Int32[SkillSprites.Length];
-        SkillDurations = new System.Int32[SkillSprites.Length];
-        SkillCooldowns = new System.Int32[SkillSprites.Length];
+        SkillAmounts = new int[SkillSprites.Length];
+        SkillDurations = new int[SkillSprites.Length];
+        SkillCooldowns = new int[SkillSprites.Length];
         SkillActive = new bool[SkillSprites.Length];
         SkillReqs = new Req[SkillSprites.Length];
         // Each skill has an amount, a duration and a cooldown in seconds, plus a required player
@@ -235,16 +235,14 @@ public partial class Game : MonoBehaviour
             civData[dup.id] = dup;
         }
         Rows = new Dictionary<string, RowData>();
-        foreach (var datum in offenseData)
+        foreach (CivObj data in offenseData)
         {
-            var data = (CivObj)datum;
             var row = (GameObject)Instantiate(RowPrefab);
             row.transform.parent = OffenseScroll.transform;
             AddToRowDictionary(data, row);
         }
-        foreach (var datum in defenseData)
+        foreach (CivObj data in defenseData)
         {
-            var data = (CivObj)datum;
             var row = (GameObject)Instantiate(RowPrefab);
             row.transform.parent = DefenseScroll.transform;
             AddToRowDictionary(data, row);
@@ -345,9 +343,8 @@ public partial class Game : MonoBehaviour
         {
             var row = Rows[key];
             row.Row.GetComponent<RectTransform>().localScale = Vector3.one;
-            int depth = 0;
             Vector3 localPosition = row.Row.GetComponent<RectTransform>().localPosition;
-            float num = localPosition.z = depth;
+            localPosition.z = 0;
             row.Row.GetComponent<RectTransform>().localPosition = localPosition;
             row.Row.SetActive(true);
         }
@@ -359,15 +356,15 @@ public partial class Game : MonoBehaviour
         Pluses = new Text[PlusesMenu.transform.childCount];
         PlusGradients = new Gradienta[PlusesMenu.transform.childCount];
         PlusRects = new RectTransform[PlusesMenu.transform.childCount];
-        int index3 = 0;
+        int plusIndex = 0;
         foreach (Transform tfPlus in PlusesMenu.transform)
         {
             var plus = tfPlus.gameObject;
-            Pluses[index3] = (Text)plus.GetComponent(typeof(Text));
-            PlusRects[index3] = (RectTransform)plus.GetComponent(typeof(RectTransform));
-            PlusGradients[index3] = (Gradienta)plus.GetComponent(typeof(Gradienta));
+            Pluses[plusIndex] = (Text)plus.GetComponent(typeof(Text));
+            PlusRects[plusIndex] = (RectTransform)plus.GetComponent(typeof(RectTransform));
+            PlusGradients[plusIndex] = (Gradienta)plus.GetComponent(typeof(Gradienta));
             plus.SetActive(false);
-            index3++;
+            plusIndex++;
         }
         ChampionRetiredRows = new GameObject[7];
         ChampionRetiredRowNamesFirst = new Text[ChampionRetiredRows.Length];
@@ -385,9 +382,8 @@ public partial class Game : MonoBehaviour
                 row = ((GameObject)Instantiate(ChampionRetiredRow)).transform;
                 row.SetParent(ChampionRetiredRow.transform.parent);
                 row.transform.localScale = Vector3.one;
-                int depth = 0;
                 Vector3 localPosition = row.transform.localPosition;
-                float num = localPosition.z = depth;
+                localPosition.z = 0;
                 row.transform.localPosition = localPosition;
             }
             ChampionRetiredRows[index] = row.gameObject;
@@ -400,16 +396,16 @@ public partial class Game : MonoBehaviour
             SkillRowRequirements[index].text = civData[SkillReqs[index].id].abbreviation + " - " + Loc.L("Lv").ToUpper() + " " + SkillReqs[index].Amount.ToString();
         // Score dots
         ScoreDots = new Image[ScoreDotsParent.transform.childCount];
-        int index2 = 0;
+        int dot = 0;
         foreach (Transform dotTransform in ScoreDotsParent.transform)
         {
-            ScoreDots[index2] = (Image)((GameObject)dotTransform.gameObject).GetComponent(typeof(Image));
-            index2++;
+            ScoreDots[dot] = (Image)dotTransform.gameObject.GetComponent(typeof(Image));
+            dot++;
         }
         // Score practice boxes
         ScorePracticeBoxCanvases = new CanvasGroup[ScorePracticeBoxes.Length];
         for (int index = 0; index < ScorePracticeBoxCanvases.Length; index++)
-            ScorePracticeBoxCanvases[index] = (CanvasGroup)((Component)ScorePracticeBoxes[index]).gameObject.GetComponent(typeof(CanvasGroup));
+            ScorePracticeBoxCanvases[index] = (CanvasGroup)ScorePracticeBoxes[index].gameObject.GetComponent(typeof(CanvasGroup));
         // Store titles
         for (int index = 0; index < StoreIAPTitles.Length; index++)
             StoreIAPDescriptions[index].text = App.IAPProducts[index].DescriptionLocalized().ToUpper();
@@ -490,8 +486,8 @@ public partial class Game : MonoBehaviour
         // challenge at any delay. A challenge that is not yet due stays saved.
         if (Saver.Get("NextRaidData") != string.Empty)
         {
-            string[] strings = Regex.Split(Saver.Get("NextRaidData"), "`");
-            if (strings.Length == 5)
+            string[] fields = Regex.Split(Saver.Get("NextRaidData"), "`");
+            if (fields.Length == 5)
             {
                 if (DateTime.Now.Subtract(Saver.GetDate("NextRaidTime")).TotalSeconds > 0)
                 {
