@@ -118,11 +118,11 @@ public partial class Game : MonoBehaviour
                 if (Value < Mathf.Pow(1000, x + 1))
                 {
                     // Truncates to hundredths instead of rounding, so 1999 shows as "1.99K".
-                    var tempValue = (int)Mathf.Floor((Value / Mathf.Pow(1000, x) * 100));
+                    var hundredths = (int)Mathf.Floor((Value / Mathf.Pow(1000, x) * 100));
                     // Values under 1000, and any negative value, take this path and print with no
                     // suffix and no decimals.
                     if (x == 0)
-                        return (tempValue * 0.01f).ToString("F0");
+                        return (hundredths * 0.01f).ToString("F0");
                     // An int tops out near 2.1 * 10^9, so x never passes 3 here; after that the
                     // symbol list would wrap, and each extra pass would double the suffix string.
                     var StackCount = (int)Mathf.Floor(x / Symbol.Length);
@@ -132,7 +132,7 @@ public partial class Game : MonoBehaviour
                     for (var i = 0; i < StackCount; i++)
                         LastPart = LastPart + LastPart;
 
-                    return (tempValue * 0.01f).ToString("F" + DecimalPlaces) + LastPart;
+                    return (hundredths * 0.01f).ToString("F" + DecimalPlaces) + LastPart;
                 }
             }
         }
@@ -504,24 +504,24 @@ public partial class Game : MonoBehaviour
     /// </summary>
     public static int NumberOfSuperstars(bool Offense)
     {
-        var T = 0;
-        List<CivObj> Data;
+        var Count = 0;
+        List<CivObj> Players;
         if (Offense)
         {
-            Data = offenseData;
-            T = 0;
+            Players = offenseData;
+            Count = 0;
         }
         else
         {
-            Data = defenseData;
-            T = 2;
+            Players = defenseData;
+            Count = 2;
         }
 
-        foreach (CivObj Obj in Data)
+        foreach (CivObj Obj in Players)
             if (Obj.superstar)
-                T++;
+                Count++;
 
-        return T;
+        return Count;
     }
 
 
