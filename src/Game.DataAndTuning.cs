@@ -651,11 +651,10 @@ public partial class Game : MonoBehaviour
 	/// </summary>
 	public virtual void LocalizeCivData()
 	{
-		foreach(string k in civData.Keys)
+		foreach(string key in civData.Keys)
 		{
 			// name is changed on the object the dictionary already holds, not by assigning
 			// civData[key], so enumerating Keys while doing this does not modify the collection.
-			string key = k;
 			CivObj civ = civData[key];
 			// Any language not listed here, English included, leaves name untouched.
 			if(Settings.Language == "German")
@@ -711,16 +710,15 @@ public partial class Game : MonoBehaviour
 	/// </summary>
 	public virtual void InitializeTune()
 	{
-		// Every numeric value is passed as float. The integer values are cast so they match the
-		// float overload of TuneAdd.
-		Menus.TuneAdd("TuneConquestWeek", (float)0);
+		// Every numeric value is passed as float, the whole numbers too.
+		Menus.TuneAdd("TuneConquestWeek", 0);
 		
 		// IAP amounts
-		Menus.TuneAdd("TuneIAPAmount0", (float)200);
-		Menus.TuneAdd("TuneIAPAmount1", (float)600);
-		Menus.TuneAdd("TuneIAPAmount2", (float)2500);
-		Menus.TuneAdd("TuneIAPAmount3", (float)8000);
-		Menus.TuneAdd("TuneIAPAmount4", (float)20000);
+		Menus.TuneAdd("TuneIAPAmount0", 200);
+		Menus.TuneAdd("TuneIAPAmount1", 600);
+		Menus.TuneAdd("TuneIAPAmount2", 2500);
+		Menus.TuneAdd("TuneIAPAmount3", 8000);
+		Menus.TuneAdd("TuneIAPAmount4", 20000);
 
 		// Practice Curve
 		Menus.TuneAdd("TunePracticeCurveStart", 1.5f);
@@ -743,25 +741,25 @@ public partial class Game : MonoBehaviour
 		Menus.TuneAdd("TunePracticeScalar", 11f);
 
 		// Weekly Prize
-		Menus.TuneAdd("TuneWeeklyPrize1", (float)500);
-		Menus.TuneAdd("TuneWeeklyPrize2", (float)100);
-		Menus.TuneAdd("TuneWeeklyPrize3", (float)50);
-		Menus.TuneAdd("TuneWeeklyPrize4", (float)10);
+		Menus.TuneAdd("TuneWeeklyPrize1", 500);
+		Menus.TuneAdd("TuneWeeklyPrize2", 100);
+		Menus.TuneAdd("TuneWeeklyPrize3", 50);
+		Menus.TuneAdd("TuneWeeklyPrize4", 10);
 
 		// Stadium Upgrade Costs
-		Menus.TuneAdd("TuneStadiumCostScalar", (float)10000);
+		Menus.TuneAdd("TuneStadiumCostScalar", 10000);
 		// A growth of 10 means each step multiplies the stadium cost by ten on top of the 10000
 		// scalar above it.
 		Menus.TuneAdd("TuneStadiumCostGrowth", 10f);
 
 		// Store Equations
-		Menus.TuneAdd("TuneStoreCashDiamondsRequired", (float)100);
-		Menus.TuneAdd("TuneStoreCashPayoutScalar", (float)500);
-		Menus.TuneAdd("TuneStoreActionPayout", (float)20);
-		Menus.TuneAdd("TuneStoreDoublerDiamondsRequired", (float)2500);
-		Menus.TuneAdd("TuneStoreRefreshDiamondsRequired", (float)10);
+		Menus.TuneAdd("TuneStoreCashDiamondsRequired", 100);
+		Menus.TuneAdd("TuneStoreCashPayoutScalar", 500);
+		Menus.TuneAdd("TuneStoreActionPayout", 20);
+		Menus.TuneAdd("TuneStoreDoublerDiamondsRequired", 2500);
+		Menus.TuneAdd("TuneStoreRefreshDiamondsRequired", 10);
 		// The stored value is 7200; the unit is not given here.
-		Menus.TuneAdd("TuneStoreSaleInterval", (float)7200);
+		Menus.TuneAdd("TuneStoreSaleInterval", 7200);
 
 		// Achievements
 		Menus.TuneAdd("TuneAchievement0", 1.5f);
@@ -776,19 +774,19 @@ public partial class Game : MonoBehaviour
 		Menus.TuneAdd("TuneAchievement8", 1.5f);
 		
 		// Tune Superstars
-		Menus.TuneAdd("TuneSuperstarCost", (float)200);
-		Menus.TuneAdd("TuneSuperstarBonus", (float)10);
+		Menus.TuneAdd("TuneSuperstarCost", 200);
+		Menus.TuneAdd("TuneSuperstarBonus", 10);
 		
 		// Misc Tuning
 		Menus.TuneAdd("TuneAsyncRaidNotification", 1f);
 		Menus.TuneAdd("TuneResumeCashScalar", 1f);
 		
 		// Video Tuning
-		Menus.TuneAdd("TuneVideoDiamonds", (float)5);
+		Menus.TuneAdd("TuneVideoDiamonds", 5);
 		Menus.TuneAdd("TuneVideoCashScalar", 0.2f);
 		
 		// Cost Scales
-		Menus.TuneAdd("BallCostGrowthScalar", (float)5);
+		Menus.TuneAdd("BallCostGrowthScalar", 5);
 		Menus.TuneAdd("TuneSignBaseCostGrowth", 5f);
 		
 		// Game Tree Settings
@@ -800,7 +798,7 @@ public partial class Game : MonoBehaviour
 		Menus.TuneAdd("TuneOpponentCurve", "0,5.0,10,5.4,17,6.7,25,6.9,100,8.0,200,8.0");
 		
 		// Store refresh cost
-		Menus.TuneAdd("TuneStoreRefreshDiamondsRequiredFixed", (float)10);
+		Menus.TuneAdd("TuneStoreRefreshDiamondsRequiredFixed", 10);
 	}
 	
 	/// <summary>
