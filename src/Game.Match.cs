@@ -173,7 +173,7 @@ public partial class Game : MonoBehaviour
         int ballIndex = (int)Mathf.Round(Mathf.Clamp(TotalWeek(), 0, 100) / 100f * (BallTextures.Length - 1) * Random.value * Random.value);
         if (TotalWeek() < 3)
             ballIndex = 0;
-        BallMatOpp.mainTexture = (Texture)BallTextures[Mathf.Clamp(ballIndex, 0, BallTextures.Length - 1)];
+        BallMatOpp.mainTexture = BallTextures[Mathf.Clamp(ballIndex, 0, BallTextures.Length - 1)];
 
         OpponentFound = true;
 

@@ -357,15 +357,15 @@ public partial class Game : MonoBehaviour {
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
-	public virtual IEnumerator SmoothKicks(Super This){
+	public virtual IEnumerator SmoothKicks(Super Target){
 		// Moves halfway to the new value first, then snaps to it after 0.25 s, so the readout
 		// eases in.
-		SmoothKicksPerSecond = Super.Lerp(SmoothKicksPerSecond, This, 0.5f);
+		SmoothKicksPerSecond = Super.Lerp(SmoothKicksPerSecond, Target, 0.5f);
 		PerformancePPS.text = (SmoothKicksPerSecond + YourPointsThisTick).ToString();
 		OffenseHeaderValue.text = PerformancePPS.text + " "+Loc.L("PPS");
 
 		yield return new WaitForSeconds(0.25f);
-		SmoothKicksPerSecond = This;
+		SmoothKicksPerSecond = Target;
 		PerformancePPS.text = (SmoothKicksPerSecond + YourPointsThisTick).ToString();
 		OffenseHeaderValue.text = PerformancePPS.text + " "+Loc.L("PPS");
 

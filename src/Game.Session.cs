@@ -360,12 +360,12 @@ public partial class Game : MonoBehaviour
 							}
 							// The target uses SeasonPractice instead of oldPractice - 1, so every
 							// box moves up one 66.2 slot relative to the layout set above.
-							lerpY = Mathf.Lerp(oldPositions[i], -74.4f + (i - (Saver.GetInt("SeasonPractice") - 0)) * -66.2f, t);
+							lerpY = Mathf.Lerp(oldPositions[i], -74.4f + (i - Saver.GetInt("SeasonPractice")) * -66.2f, t);
 							slidePosition = self.ScorePracticeBoxes[i].anchoredPosition;
 							slidePosition.y = lerpY;
 							self.ScorePracticeBoxes[i].anchoredPosition = slidePosition;
 						}
-						self.ScorePracticeBoxCanvases[oldPractice - 0].alpha = Mathf.Lerp(0.5f, 1f, t);
+						self.ScorePracticeBoxCanvases[oldPractice].alpha = Mathf.Lerp(0.5f, 1f, t);
 						// The box two past the old practice fades in as the new "next" box; the
 						// bound check keeps the last sessions within the array.
 						if (oldPractice + 2 < self.ScorePracticeBoxes.Length)
@@ -376,12 +376,12 @@ public partial class Game : MonoBehaviour
 					}
 					for (i = 0; i < self.ScorePracticeBoxes.Length; i++)
 					{
-						finalY = -74.4f + (i - (Saver.GetInt("SeasonPractice") - 0)) * -66.2f;
+						finalY = -74.4f + (i - Saver.GetInt("SeasonPractice")) * -66.2f;
 						finalPosition = self.ScorePracticeBoxes[i].anchoredPosition;
 						finalPosition.y = finalY;
 						self.ScorePracticeBoxes[i].anchoredPosition = finalPosition;
 					}
-					self.ScorePracticeBoxCanvases[oldPractice - 0].alpha = 1f;
+					self.ScorePracticeBoxCanvases[oldPractice].alpha = 1f;
 					if (oldPractice + 2 < self.ScorePracticeBoxes.Length)
 					{
 						self.ScorePracticeBoxCanvases[oldPractice + 2].alpha = 0.5f;

@@ -119,12 +119,12 @@ public partial class Game : MonoBehaviour
 			else if (i == 1)
 			{
 				target = new Super(Mathf.Pow(5 * (level + 1), Menus.Tune("TuneAchievement1")));
-				progress = new Super((float)Saver.GetInt("totalWins"));
+				progress = new Super(Saver.GetInt("totalWins"));
 			}
 			else if (i == 2)
 			{
 				target = new Super(Mathf.Pow(1 * (level + 1), Menus.Tune("TuneAchievement2")));
-				progress = new Super((float)Saver.GetInt("TotalChampionships"));
+				progress = new Super(Saver.GetInt("TotalChampionships"));
 			}
 			else if (i == 3)
 			{
@@ -139,7 +139,7 @@ public partial class Game : MonoBehaviour
 			else if (i == 5)
 			{
 				target = new Super(Mathf.Pow(1000 * (level + 1), Menus.Tune("TuneAchievement5")));
-				progress = new Super((float)Saver.GetInt("Taps"));
+				progress = new Super(Saver.GetInt("Taps"));
 			}
 			else if (i == 6)
 			{
@@ -153,17 +153,17 @@ public partial class Game : MonoBehaviour
 				{
 					totalOwned += civObj.owned;
 				}
-				progress = new Super((float)totalOwned);
+				progress = new Super(totalOwned);
 			}
 			else if (i == 7)
 			{
 				target = new Super(1 + Mathf.Pow(level * 5, Menus.Tune("TuneAchievement7")));
-				progress = new Super((float)Saver.GetInt("TotalVideos"));
+				progress = new Super(Saver.GetInt("TotalVideos"));
 			}
 			else if (i == 8)
 			{
 				target = new Super(10 + Mathf.Pow(level * 5, Menus.Tune("TuneAchievement8")));
-				progress = new Super((float)Saver.GetInt("TotalPlays"));
+				progress = new Super(Saver.GetInt("TotalPlays"));
 			}
 			target = Super.Even(target);
 			RowData rowData = Rows["AchievementsRow" + i.ToString()];
@@ -251,13 +251,13 @@ public partial class Game : MonoBehaviour
 			ScoreMatchOpp.text = ScoreOpp.ToString();
 			return;
 		}
-		Super that = PracticeLength();
+		Super length = PracticeLength();
 		if (!StartingGame)
 		{
 			ScorePracticeProgress.text = ProgressRemaining.ToString();
 			// Fill shows the elapsed share of the practice. Length 200 with 50 remaining gives
 			// 150/200 = 0.75.
-			ScorePracticeFill.fillAmount = Super.ToFloat((that - ProgressRemaining) * 1f / that);
+			ScorePracticeFill.fillAmount = Super.ToFloat((length - ProgressRemaining) * 1f / length);
 		}
 		else
 		{
@@ -268,7 +268,7 @@ public partial class Game : MonoBehaviour
 		// CashDropsPerLevel = 4, the first drop comes once below 4/4, the second below 3/4, and so
 		// on. Raising CashDrops moves to the next threshold. It never fires on the first practice
 		// (TotalPractice() must exceed 1).
-		if (ProgressRemaining / that < 1f / CashDropsPerLevel * (CashDropsPerLevel - Saver.GetInt("CashDrops")) && TotalPractice() > 1)
+		if (ProgressRemaining / length < 1f / CashDropsPerLevel * (CashDropsPerLevel - Saver.GetInt("CashDrops")) && TotalPractice() > 1)
 		{
 			StartCoroutine_Auto(DropCash(PickupsIndex));
 			Saver.SetInt("CashDrops", Saver.GetInt("CashDrops") + 1);

@@ -507,7 +507,7 @@ public partial class Game : MonoBehaviour
 		internal sealed class CheckCrewEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WWW>, System.Collections.IEnumerator
 		{
 			internal WWWForm form;
-			internal WWW join;
+			internal WWW check;
 			internal string[] subCrewData;
 			internal Game game;
 			
@@ -545,13 +545,13 @@ public partial class Game : MonoBehaviour
 					game.CrewInMenu.SetActive(false);
 					form = new WWWForm();
 					form.AddField("DeviceID", Settings.DeviceID);
-					join = new WWW("http://crew-server.example/System/FootballClicker/CrewCheck.php", form);
-					return Yield(2, join);
+					check = new WWW("http://crew-server.example/System/FootballClicker/CrewCheck.php", form);
+					return Yield(2, check);
 				}
-				if ( string.IsNullOrEmpty(join.error) )
+				if ( string.IsNullOrEmpty(check.error) )
 				{
-					MonoBehaviour.print(join.text.Split(':')[0]);
-					subCrewData = Regex.Split(join.text, ":");
+					MonoBehaviour.print(check.text.Split(':')[0]);
+					subCrewData = Regex.Split(check.text, ":");
 					if ( subCrewData.Length < 2 )
 					{
 						game.CrewFormatError("01");
