@@ -9,10 +9,10 @@ public class BulletInfo {
     public RaycastHit RayHit;
 	public Vector3 Origin;
 	public Vector3 LocalHit;
-	public BulletInfo(bool W, RaycastHit R, Vector3 O, Vector3 L) {
-		WasYou = W;
-		RayHit = R;
-		Origin = O;
-		LocalHit = L;
+	public BulletInfo(bool WasYou, RaycastHit RayHit, Vector3 Origin, Vector3 LocalHit) {
+		this.WasYou = WasYou;
+		this.RayHit = RayHit;
+		this.Origin = Origin;
+		this.LocalHit = LocalHit;
 	}
 }

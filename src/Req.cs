@@ -10,9 +10,9 @@ public class Req
 
     public int Amount;
 
-    public Req(string i, int a)
+    public Req(string Id, int Amount)
     {
-        this.id = i;
-        this.Amount = a;
+        this.id = Id;
+        this.Amount = Amount;
     }
 }

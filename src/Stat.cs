@@ -10,8 +10,8 @@ public class Stat
 
     public int Value;
 
-    public Stat(string I)
+    public Stat(string Id)
     {
-        this.id = I;
+        this.id = Id;
     }
 }
